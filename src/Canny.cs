@@ -1,0 +1,614 @@
+using System;
+
+namespace DetectionApp
+{
+    /// <summary>
+    /// Canny edge detector over a 24-bit image whose three bytes per pixel are treated as one
+    /// sample, only the first byte of each pixel being read and computed on.
+    /// </summary>
+    public class Canny
+    {
+        /// <summary>
+        /// Each kernel is stored as [row][col] with the negative weights in column 0, so it
+        /// responds to change along X; the Y response is taken by reading the same kernel
+        /// transposed in computeGrad.
+        /// </summary>
+        private int[][] robinsY;
+        private int[][] prewittY;
+        private int[][] sobelY;
+        private int[][] scharrY;
+        public int lowerTresh;
+        public int upperTresh;
+        public Canny()
+        {
+            //first initialize all arrays, then fill them with values
+            // initialize with Robins operator
+            robinsY = new int[3][];
+            for (int i = 0; i < 3; i++)
+            {
+                this.robinsY[i] = new int[3];
+            }
+            this.robinsY[0][0] = -1;
+            this.robinsY[1][0] = -1;
+            this.robinsY[2][0] = -1;
+            this.robinsY[0][1] = 1;
+            this.robinsY[1][1] = -2;
+            this.robinsY[2][1] = 1;
+            this.robinsY[0][2] = 1;
+            this.robinsY[1][2] = 1;
+            this.robinsY[2][2] = 1;
+           
+            // initialize with Prewitt operator
+            this.prewittY = new int[3][];
+            for (int i = 0; i < 3; i++)
+            {
+                this.prewittY[i] = new int[3];
+            }
+            this.prewittY[0][0] = -1;
+            this.prewittY[1][0] = -1;
+            this.prewittY[2][0] = -1;
+            this.prewittY[0][1] = 0;
+            this.prewittY[1][1] = 0;
+            this.prewittY[2][1] = 0;
+            this.prewittY[0][2] = 1;
+            this.prewittY[1][2] = 1;
+            this.prewittY[2][2] = 1;
+
+            // initialize Sobel operator
+            this.sobelY = new int[3][];
+            for (int i = 0; i < 3; i++)
+            {
+                this.sobelY[i] = new int[3];
+            }
+            this.sobelY[0][0] = -1;
+            this.sobelY[1][0] = -2;
+            this.sobelY[2][0] = -1;
+            this.sobelY[0][1] = 0;
+            this.sobelY[1][1] = 0;
+            this.sobelY[2][1] = 0;
+            this.sobelY[0][2] = 1;
+            this.sobelY[1][2] = 2;
+            this.sobelY[2][2] = 1;
+
+            // initiailize Scharr operator
+            this.scharrY = new int[3][];
+            for (int i = 0; i < 3; i++)
+            {
+                this.scharrY[i] = new int[3];
+            }
+            this.scharrY[0][0] = -3;
+            this.scharrY[1][0] = -10;
+            this.scharrY[2][0] = -3;
+            this.scharrY[0][1] = 0;
+            this.scharrY[1][1] = 0;
+            this.scharrY[2][1] = 0;
+            this.scharrY[0][2] = 3;
+            this.scharrY[1][2] = 10;
+            this.scharrY[2][2] = 3;
+        }
+
+        /// <summary>
+        /// Unknown names fall back to Sobel, so a typo in the UI choice still yields a result
+        /// instead of an error.
+        /// </summary>
+        private int[][] chooseOper(string oper)
+        {
+            // choose operator
+            switch (oper)
+            {
+                case "Sobel":
+                    {
+                        return this.sobelY;
+                    }
+                case "Robins":
+                    {
+                        return this.robinsY;
+                    }
+                case "Prewitt":
+                    {
+                        return this.prewittY;
+                    }
+                case "Scharr":
+                    {
+                        return this.scharrY;
+                    }
+                default:
+                    {
+                        return this.sobelY;
+                    }
+            }
+        }
+
+        /// <summary>
+        /// 0 links weak edges to strong neighbours, 1 promotes every weak edge, any other string
+        /// drops every weak edge.
+        /// </summary>
+        private int chooseEdgeTrack(string edgeTrack)
+        {
+            // choose application in edge tracking test
+            if (edgeTrack.Equals("Apply"))
+            {
+                return 0;
+            }
+            else if (edgeTrack.Equals("Keep"))
+            {
+                return 1;
+            }
+            else
+            {
+                return 2;
+            }
+        }
+
+        /// <summary>
+        /// The bitmap is overwritten in place with the edge map. The copy assumes a packed
+        /// 3-byte-per-pixel layout with no row padding, so the width times 3 must be a multiple of
+        /// 4 or rows will shift.
+        /// </summary>
+        public void applyCanny(string oper, string edgeTrack, System.Drawing.Bitmap img, bool nonMax, int lowerTresh,
+            int upperTresh, bool otsu)
+        {
+            // gradient magnitude is stored and processed in the first channel of each pixel
+            setTresh(lowerTresh, upperTresh);
+            int[][] usedOper;
+            usedOper = chooseOper(oper);
+            int application;
+            application = chooseEdgeTrack(edgeTrack);
+            byte[] data;
+            byte[] grayscale;
+            int[] gradMagnitude;
+            int[] gradDir;
+            System.Drawing.Rectangle imgRect;
+            System.Drawing.Imaging.BitmapData imgBitData;
+            int imgWidth = img.Width;
+            int imgHeight = img.Height;
+            // Buffers hold three slots per pixel; results live only at indices divisible by 3, so
+            // a 640x480 image gives 921600 slots, 307200 of them used.
+            int dataComp = imgHeight * imgWidth * 3;
+
+            data = new byte[dataComp];
+            grayscale = new byte[dataComp];
+            gradDir = new int[dataComp];
+            imgRect = new System.Drawing.Rectangle(0, 0, imgWidth, imgHeight);
+            // Locked with the bitmap's own format, yet the rest of the method assumes three bytes
+            // per pixel.
+            imgBitData = img.LockBits(imgRect, System.Drawing.Imaging.ImageLockMode.ReadWrite, img.PixelFormat);
+
+            System.Runtime.InteropServices.Marshal.Copy(imgBitData.Scan0, data, 0, data.Length);
+
+            // gradDir is filled as a side effect and is read only by non-maximum suppression.
+            gradMagnitude = applyOperator(data, usedOper, imgWidth, imgHeight, gradDir);  
+
+            // Canney detector
+            if (nonMax)
+            {
+                applyNonMax(gradMagnitude, gradDir, imgWidth);
+            }
+
+            // Otsu runs on the final magnitudes, after suppression, so zeros from suppression and
+            // borders count in its histogram; the low threshold is then half the high one, e.g. 90
+            // gives 45.
+            if (otsu)
+            {
+                this.upperTresh = otsuTresh(gradMagnitude);
+                this.lowerTresh = this.upperTresh / 2;
+            }
+
+            // After this step each used slot is 0, 128 (weak) or 255 (strong), which is what edge
+            // tracking expects.
+            applyThreshold(gradMagnitude);
+            applyEdgeTrack(gradMagnitude, imgWidth, application);
+
+            // Spread the single result into all three colour bytes so the output looks grey.
+            for (int i = 0; i < dataComp; i += 3)
+            {
+                // The cast keeps only the low byte; values are already 0, 128 or 255 here, so
+                // nothing wraps.
+                grayscale[i] = (byte)gradMagnitude[i];
+                grayscale[i + 1] = (byte)gradMagnitude[i];
+                grayscale[i + 2] = (byte)gradMagnitude[i];
+            }
+
+            System.Runtime.InteropServices.Marshal.Copy(grayscale, 0, imgBitData.Scan0, grayscale.Length);
+           
+            // Must run even though the copy is done, or the bitmap stays locked for later drawing.
+            img.UnlockBits(imgBitData);
+        }
+
+        /// <summary>
+        /// Returns one magnitude per used slot and writes the gradient angle in whole degrees into
+        /// gradDir. Pixels whose window would cross an image edge get magnitude 0 and keep
+        /// direction 0.
+        /// </summary>
+        private int[] applyOperator(byte[] data, int[][] usedOper, int imgWidth, int imgHeight, int[] gradDir)
+        {
+            int windowVar;
+            windowVar = usedOper.Length;
+            int windowMedian;
+            windowMedian = windowVar / 2;
+            byte[][] window = new byte[windowVar][];
+            int currPixel;
+            int dataLenght;
+            dataLenght = data.Length;
+            bool outOfrange = false;
+            int[] newValueOfPixel;
+            newValueOfPixel = new int[dataLenght];
+            int ix;
+            int iy;
+            double angle;
+            double gradDegrees;
+            int magn;
+
+
+            // create new 2D array
+            for (int i = 0; i < windowVar; i++)
+            {
+                window[i] = new byte[windowVar];
+            }
+
+            currPixel = 0;
+            for (int col = 0; col < dataLenght; col += 3)
+            {
+                for (int i = 0; i < windowVar; i++)
+                {
+                    for (int j = 0; j < windowVar; j++)
+                    {
+                        // fill the window array
+                        currPixel = ((col - (3 * windowMedian)) + 3 * (j + (i - windowMedian) * imgWidth));
+                                                
+                        // The modulo tests reject windows that would wrap to the other side of a
+                        // row; the range tests reject rows above the first or below the last.
+                        if (!(currPixel >= 0 && currPixel < dataLenght 
+                            && ((currPixel % (3 * imgWidth)) < 3 * (imgWidth - windowMedian)) 
+                            && ((currPixel % (3 * imgWidth)) >= 3 * (windowMedian))))
+                        {
+                            outOfrange = true;
+                            break;
+                        }
+
+                        // Stored transposed as window[col][row], which pairs with the kernel
+                        // layout so the X pass sees horizontal change.
+                        window[j][i] = data[currPixel];
+
+                    }
+                    
+                    if (outOfrange)
+                    {
+                        break;
+                    }
+                }
+                if (outOfrange)
+                {
+                    newValueOfPixel[col] = 0;
+                    // Reset is needed because the flag is shared across pixels.
+                    outOfrange = false;
+                    continue;
+                }
+
+                // apply cannys
+                ix = computeGrad(window, usedOper, windowVar, true);
+                iy = computeGrad(window, usedOper, windowVar, false);
+
+                // compute radians and convert to degrees
+                angle = Math.Atan2(ix, iy);
+                gradDegrees = angle * 180 / 3.141592653589793;
+                gradDir[col] = (int)gradDegrees;
+
+                // A flat window gives 0; Sobel on a full 0 to 255 step gives about 1020, which
+                // later thresholds must be on that scale.
+                magn = (int)Math.Pow((double)((ix*ix) + (iy*iy)), 0.5); 
+                newValueOfPixel[col] = magn;
+            }
+            
+            return newValueOfPixel;
+        }
+
+        private void setTresh(int lowerTresh, int upperTresh)
+        {
+            this.lowerTresh = lowerTresh;
+            this.upperTresh = upperTresh;
+        }
+
+        /// <summary>
+        /// True multiplies the window by the kernel as stored, false by its transpose, giving the
+        /// perpendicular component with the same weights.
+        /// </summary>
+        private int computeGrad(byte[][] area, int[][] oper, int operLenght, bool direction)
+        {
+            // direction true == X ; direction false == Y
+            int gradientSum = 0;
+            if (direction)
+            {
+                for (int i = 0; i < operLenght; i++)
+                {
+                    for (int j = 0; j < operLenght; j++)
+                    {
+                        gradientSum += area[i][j] * oper[i][j];
+                    }
+                }
+            }
+            else
+            {
+                for (int i = 0; i < operLenght; i++)
+                {
+                    for (int j = 0; j < operLenght; j++)
+                    {
+                        gradientSum += area[i][j] * oper[j][i];
+                    }
+                }
+            }
+            return gradientSum;
+        }
+
+        /// <summary>
+        /// Keeps a magnitude only if it is no smaller than both neighbours along its quantised
+        /// direction. A two-pixel border per side is zeroed, so every neighbour index used below
+        /// stays inside the row.
+        /// </summary>
+        private void applyNonMax(int[] grad, int[] dir, int imgWidth)
+        {
+            int dataLenght = grad.Length;
+            
+            for (int col = 0; col < dataLenght; col += 3)
+            {
+
+                // out of range fill
+                if (col < 0 || col >= dataLenght || (col % (3 * imgWidth)) >= (3 * (imgWidth - 2)) || (col % (3 * imgWidth)) < 3 * 2)
+                {
+                    grad[col] = 0;
+                    continue;
+                }
+
+                // dir is overwritten with the bin number, so gradDir no longer holds degrees after
+                // this call.
+                dir[col] = getQuadrant(dir[col]); // get quadrant
+
+                switch (dir[col])
+                {
+                    case 1:
+                        if (grad[col] >= grad[col - 3] && grad[col] >= grad[col + 3])
+                        {
+                            // Equal neighbours keep both pixels, so plateaus stay as thick edges.
+                            grad[col] = grad[col];
+                            break;
+                        }
+                        else
+                        {
+                            grad[col] = 0;
+                            break;
+                        }
+                    case 2:
+                        if (grad[col] >= grad[col - (3 * imgWidth)] && grad[col] >= grad[col + (3 * imgWidth)])
+                        {
+                            grad[col] = grad[col];
+                            break;
+                        }
+                        else
+                        {
+                            grad[col] = 0;
+                            break;
+                        }
+                    case 3:
+                        if (grad[col] >= grad[col - (3 * imgWidth) + 3] && grad[col] >= grad[col + (3 * imgWidth) - 3])
+                        {
+                            grad[col] = grad[col];
+                            break;
+                        }
+                        else
+                        {
+                            grad[col] = 0;
+                            break;
+                        }
+                    case 4:
+                        if (grad[col] >= grad[col - (3 * imgWidth) - 3] && grad[col] >= grad[col + (3 * imgWidth) + 3])
+                        {
+                            grad[col] = grad[col];
+                            break;
+                        }
+                        else
+                        {
+                            grad[col] = 0;
+                            break;
+                        }
+                    default:
+                        {
+                            grad[col] = 0;
+                            break;
+                        }
+                }
+            }
+        }
+     
+        /// <summary>
+        /// Folds the angle into 0 to 180, then bins into 45-degree sectors centred on 0, 45, 90 and
+        /// 135. A value of exactly 158 falls through to bin 4.
+        /// </summary>
+        private int getQuadrant(int dir)
+        {
+            if (dir < 0)
+            {
+                dir += 180;
+            }
+            if ((dir >= 0 && dir < 23) || dir > 158)
+            {
+                return 1;
+            }
+            else if (dir >= 23 && dir < 68)
+            {
+                return 3;
+            }
+            else if (dir >= 68 && dir < 113)
+            {
+                return 2;
+            }
+            else
+            {
+                return 4;
+            }
+        }
+
+        /// <summary>
+        /// Both bounds are inclusive for weak: a value equal to either threshold becomes 128, not 0
+        /// or 255.
+        /// </summary>
+        private void applyThreshold(int[] grad)
+        {
+            for (int i = 0; i < grad.Length; i+=3)
+            {
+                if (grad[i] < lowerTresh)
+                {
+                    grad[i] = 0;
+                }
+                else if (grad[i] > upperTresh)
+                {
+                    grad[i] = 255;
+                }
+                else
+                {
+                    grad[i] = 128;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Otsu's method over the used slots: picks the level maximising between-class variance,
+        /// count_low * count_high * (mean_low - mean_high)^2. Returns 0 when all samples are equal,
+        /// since no split then has two classes. The byte result wraps for levels above 255.
+        /// </summary>
+        public byte otsuTresh(int[] data)
+        {
+            int dataLenght = data.Length;
+            int lenght_div_3 = dataLenght / 3;
+            int grayMax = 0;
+            double nProbability;
+            int sum = 0;
+            double sumHist = 0;
+            int oldn;
+
+            double sumEpsilon = 0f;
+            double sumEpsilonOld = 0f;
+
+            for (int i = 0; i < dataLenght; i += 3)
+            {
+                if (data[i] > grayMax)
+                {
+                    grayMax = data[i];
+                }
+            }
+            int[] histogram;
+            // Histogram size follows the largest magnitude rather than 256, so high Sobel or
+            // Scharr magnitudes still get their own bins.
+            histogram = new int[grayMax + 1];
+
+            for (int i = 0; i < histogram.Length; i++)
+            {
+                histogram[i] = 0;
+            }
+
+            for (int i = 0; i < dataLenght; i += 3)
+            {
+                histogram[data[i]]++;
+            }
+
+            double meanSum = 0;
+            double mean = 0f;
+            byte outputThres = 0;
+
+            for (int i = 0; i < histogram.Length; i++)
+            {
+                meanSum += i * histogram[i];
+            }
+
+            for (int i = 0; i < histogram.Length; i++)
+            {
+                sum += histogram[i];
+                if (sum != 0)
+                {
+                    oldn = lenght_div_3 - sum;
+                    if (oldn == 0)
+                    {
+                        // Stop once all samples are in the low class, since the high class would
+                        // then be empty and its mean a division by zero.
+                        break;
+                    }
+                    sumHist += i * histogram[i];
+                    nProbability = sumHist / sum;
+                    mean = (meanSum - sumHist) / oldn;
+                    double meandif1 = nProbability - mean;
+
+                    sumEpsilon = sum * (oldn * meandif1 * meandif1);
+
+                    if (sumEpsilon > sumEpsilonOld)
+                    {
+                        sumEpsilonOld = sumEpsilon;
+                        outputThres = (byte)i;
+                    }
+                }
+                else
+                {
+                    continue;
+                }
+            }
+            return (outputThres);
+        }
+
+        /// <summary>
+        /// Runs in one forward pass, so a weak pixel promoted to 255 can in turn promote weak
+        /// pixels after it, but not ones already visited.
+        /// </summary>
+        private void applyEdgeTrack(int[] data, int imgWidth, int application)
+        {
+            int position;
+            bool wasHigh;
+            wasHigh = false;
+            position = 0;
+            for (int row = 0; row < data.Length; row+=3)
+            {
+                if (data[row] == 128
+                    && application == 0)        // checks if user choice is edge track apply
+                {
+                    wasHigh = false;
+                    // iteration in 3x3 area
+                    for (int q = 0; q < 3; q++)
+                    {
+                        for (int w = 0; w < 3; w++)
+                        {
+                            // 3x3 neighbourhood offset as in applyOperator, but with no row-wrap
+                            // check, so a pixel at a row edge can be linked through the opposite
+                            // edge.
+                            position = (row - 3 + 3 * (w + (q - 1) * imgWidth));
+                            if (position > 0 && position < data.Length && data[position] == 255)
+                            {
+                                wasHigh = true;
+                                break;
+                            }
+                        }
+                        if (wasHigh)
+                        {
+                            break;
+                        }
+                    }
+                    if (wasHigh)
+                    {
+                        data[row] = 255;
+                    }
+                    else
+                    {
+                        data[row] = 0;
+                    }
+                }
+                else if (data[row] == 128
+                    && application == 1)
+                {
+                    data[row] = 255;
+                }
+                else if (data[row] == 128 && application == 2)
+                {
+                    data[row] = 0;
+                }
+            }
+          
+        }
+    }
+   
+}
