@@ -95,19 +95,19 @@ namespace DetectionApp
           
             // Folder name is the first 10 characters of the culture-formatted date with dots
             // turned into underscores, so a dd.MM.yyyy format gives dd_MM_yyyy.
-            dir += "\\" + System.DateTime.Today.ToString().Replace('.', '_').Remove(10);
+            dir += Path.DirectorySeparatorChar + System.DateTime.Today.ToString().Replace('.', '_').Remove(10);
             if (!Directory.Exists(dir))
             {
                 Directory.CreateDirectory(dir);
             }
             if (!seq)
             {
-                dir += "\\" + System.DateTime.Now.ToString("HH_mm_ss_ffffff")+"_"+exposure + "us.bmp";
+                dir += Path.DirectorySeparatorChar + System.DateTime.Now.ToString("HH_mm_ss_ffffff")+"_"+exposure + "us.bmp";
                 image.Save(dir, ImageFormat.Bmp);
             }
                 else
             {
-                dir += "\\SEQ_" + System.DateTime.Now.ToString("HH_mm_ss") +"_"+ hz + "Hz_" + exposure + "us";
+                dir += Path.DirectorySeparatorChar + "SEQ_" + System.DateTime.Now.ToString("HH_mm_ss") +"_"+ hz + "Hz_" + exposure + "us";
                 if (!Directory.Exists(dir))
                 {
                     Directory.CreateDirectory(dir);
@@ -115,9 +115,9 @@ namespace DetectionApp
                 // sequence must be set when seq is true.
                 for (int i = 0; i < sequence.Length; i++)
                 {
-                    dir += "\\" +(i+1).ToString() + System.DateTime.Now.ToString("_ffffff") + ".bmp";
+                    dir += Path.DirectorySeparatorChar +(i+1).ToString() + System.DateTime.Now.ToString("_ffffff") + ".bmp";
                     sequence[i].Save(dir, ImageFormat.Bmp);
-                    // Strips what was appended: 1 for the backslash, the index digits, 7 for
+                    // Strips what was appended: 1 for the separator, the index digits, 7 for
                     // "_ffffff" and 4 for ".bmp", so 14 characters for frame 10.
                     dir = dir.Remove(dir.Length-(12 + (i + 1).ToString().Length));
                 }

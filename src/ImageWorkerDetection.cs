@@ -159,12 +159,12 @@ namespace DetectionApp
             string dir = path;
 
             // Same date folder naming as the capture side.
-            dir += "\\" + System.DateTime.Today.ToString().Replace('.', '_').Remove(10);
+            dir += Path.DirectorySeparatorChar + System.DateTime.Today.ToString().Replace('.', '_').Remove(10);
             if (!Directory.Exists(dir))
             {
                 Directory.CreateDirectory(dir);
             }
-            dir += "\\" + System.DateTime.Now.ToString("HH_mm_ss_ffffff") + ".bmp";
+            dir += Path.DirectorySeparatorChar + System.DateTime.Now.ToString("HH_mm_ss_ffffff") + ".bmp";
             // Saves toShow, including any highlights drawn on it.
             toShow.Save(dir, ImageFormat.Bmp);
         }
