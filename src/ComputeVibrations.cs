@@ -120,9 +120,8 @@ namespace DetectionApp
                     for (int col = 0; col < result[row].Length; col++)
                     {
                         pixel.MoveNext();
-                        // The vertical case subtracts the later frame from the earlier one, while
-                        // the horizontal case below uses the opposite sign.
-                        result[row][col] = (int)data1[pixel.Current] - (int)data2[pixel.Current];
+                        // The later frame minus the earlier one, as in the horizontal case below.
+                        result[row][col] = (int)data2[pixel.Current] - (int)data1[pixel.Current];
                     }
                 }
             }
@@ -380,18 +379,17 @@ namespace DetectionApp
         //**************************************************************************************
         private bool checkIfMovement()
         {
-            // Histogram of mean changes offset by the minimum; if the minimum is positive, mult
-            // does not shift correctly and indices can fall outside.
-            int[] hist = new int[meanGradChange.Max() - meanGradChange.Min() + 1];
-            int mult = Abs(meanGradChange.Min());
+            // Histogram of mean changes, spanning at least -2 to +2, offset so that its lowest
+            // value falls in bin 0.
+            int[] hist = new int[Max(meanGradChange.Max(), 2) - Min(meanGradChange.Min(), -2) + 1];
+            int mult = -Min(meanGradChange.Min(), -2);
             int inMiddle;
             for (int i = 0; i < meanGradChange.Length; i++)
             {
                 hist[meanGradChange[i] + mult]++;
             }
             inMiddle = 0;
-            // Sums the bins for mean changes from -2 to +2; mult-2 below zero throws if the
-            // minimum is near zero.
+            // Sums the bins for mean changes from -2 to +2.
             for (int i = mult - 2; i <= mult + 2; i++)
             {
                 inMiddle += hist[i];

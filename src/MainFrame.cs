@@ -17,6 +17,8 @@ namespace DetectionApp
         private Bitmap captureShown;
         private int selectedFrame;
         private int selectedEdge = -1;
+        // Off after Magnify and Reset, so the highlights do not hide the frames' own pixels.
+        private bool showHighlights;
         private bool computed;
 
         public MainFrame()
@@ -99,7 +101,7 @@ namespace DetectionApp
             }
             if (communicator.Connect(port))
             {
-                labelPortState.Text = "Connected to " + port;
+                labelPortState.Text = "Connected";
             }
             else
             {
@@ -259,11 +261,11 @@ namespace DetectionApp
             selectedFrame = frame;
             imgWorker.toShow = (Bitmap)imgWorker.workedOn[frame].Clone();
             Edge[] edges = imgWorker.Edges[frame];
-            if (edges != null && selectedEdge >= 0 && selectedEdge < edges.Length)
+            if (showHighlights && edges != null && selectedEdge >= 0 && selectedEdge < edges.Length)
             {
                 imgWorker.highlightEdges(selectedEdge, frame);
             }
-            if (imgWorker.detectionArea != null)
+            if (showHighlights && imgWorker.detectionArea != null)
             {
                 imgWorker.highlightArea();
             }
@@ -372,6 +374,7 @@ namespace DetectionApp
             if (comboBoxEdge.SelectedIndex >= 0)
             {
                 selectedEdge = comboBoxEdge.SelectedIndex;
+                showHighlights = true;
                 showFrame(selectedFrame);
             }
         }
@@ -393,6 +396,7 @@ namespace DetectionApp
             }
             imgWorker.detectionArea = area;
             computed = false;
+            showHighlights = true;
             showFrame(selectedFrame);
         }
 
@@ -421,6 +425,7 @@ namespace DetectionApp
             imgWorker.copyOrigToWork();
             imgWorker.cannyApplied = false;
             imgWorker.vibrDet.magnifyMovement(imgWorker.detectionArea, imgWorker.workedOn, (int)numericUpDownFactor.Value);
+            showHighlights = false;
             showFrame(selectedFrame);
         }
 
@@ -469,6 +474,7 @@ namespace DetectionApp
             }
             detection.imgWorker.copyOrigToWork();
             detection.imgWorker.cannyApplied = false;
+            showHighlights = false;
             showFrame(selectedFrame);
         }
     }
