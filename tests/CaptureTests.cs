@@ -9,6 +9,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
+// The serial tests time out on purpose; run alone, they are not slowed by the image tests.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DetectionApp.Tests
 {
     /// <summary>
@@ -174,6 +177,9 @@ namespace DetectionApp.Tests
                 {
                     Assert.Equal("dn", line.ReadCommand(2));
                     Assert.Equal("dr", line.ReadCommand(2));
+                    // The read that timed out may still be pending for a moment; answered at once,
+                    // it could take part of the packet.
+                    Thread.Sleep(500);
                     line.Write(SerialLine.Packet(0, 0, sent, 0, 1200));
                 });
                 Assert.True(await communicator.ReadImage(new byte[1200], 1200));
