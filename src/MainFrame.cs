@@ -279,12 +279,14 @@ namespace DetectionApp
         {
             Edge[] edges = detection.imgWorker.Edges[selectedFrame];
             int edge = selectedEdge;
+            bool highlights = showHighlights;
             comboBoxEdge.Items.Clear();
             for (int i = 0; edges != null && i < edges.Length; i++)
             {
                 comboBoxEdge.Items.Add("Edge " + (i + 1) + " (" + edges[i].getSize() + " px)");
             }
             comboBoxEdge.SelectedIndex = Math.Min(edge, comboBoxEdge.Items.Count - 1);
+            showHighlights = highlights;
         }
 
         private void buttonBrowseFolder_Click(object sender, EventArgs e)
@@ -362,6 +364,7 @@ namespace DetectionApp
             imgWorker.edgeFind.Cluster(imgWorker.workedOn, imgWorker.Edges);
             selectedEdge = 0;
             fillEdgeSelector();
+            showHighlights = true;
             showFrame(selectedFrame);
             if (comboBoxEdge.Items.Count == 0)
             {
