@@ -9,7 +9,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
-// The serial tests time out on purpose; run alone, they are not slowed by the image tests.
+// The serial tests time out on purpose; run alone, they are not slowed by the image tests (and
+// xunit enforces the tests' timeouts only then).
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace DetectionApp.Tests
@@ -113,7 +114,7 @@ namespace DetectionApp.Tests
             }
         }
 
-        [Fact]
+        [Fact(Timeout = 20000)]
         public async Task reloadSettReadsTheSensorRegisters()
         {
             using (SerialLine line = new SerialLine())
@@ -142,50 +143,48 @@ namespace DetectionApp.Tests
             }
         }
 
-        [Fact]
-        public async Task ReadImageJoinsThePacketsOfAFrame()
+        /// <summary>
+        /// ReadImage of a width x height frame while board answers on the other end of the line.
+        /// </summary>
+        static async Task readImage(int width, int height, Action<SerialLine, byte[]> board)
         {
             using (SerialLine line = new SerialLine())
             {
                 Communicator communicator = line.Connect();
-                communicator.cmos.width = 100;
-                communicator.cmos.height = 50;
-                byte[] sent = frame(5000);
-                Task board = Task.Run(() =>
-                {
-                    Assert.Equal("dn", line.ReadCommand(2));
-                    line.Write(SerialLine.Packet(0, 1, sent, 0, 4086));
-                    Assert.Equal("dn", line.ReadCommand(2));
-                    line.Write(SerialLine.Packet(1, 1, sent, 4086, 914));
-                });
-                Assert.True(await communicator.ReadImage(new byte[5000], 5000));
-                await board;
+                communicator.cmos.width = width;
+                communicator.cmos.height = height;
+                byte[] sent = frame(width * height);
+                Task answer = Task.Run(() => board(line, sent));
+                Assert.True(await communicator.ReadImage(new byte[sent.Length], sent.Length));
+                await answer;
                 assertGrey(sent, communicator.imgWork.image);
             }
         }
 
-        [Fact]
+        [Fact(Timeout = 20000)]
+        public async Task ReadImageJoinsThePacketsOfAFrame()
+        {
+            await readImage(100, 50, (line, sent) =>
+            {
+                Assert.Equal("dn", line.ReadCommand(2));
+                line.Write(SerialLine.Packet(0, 1, sent, 0, 4086));
+                Assert.Equal("dn", line.ReadCommand(2));
+                line.Write(SerialLine.Packet(1, 1, sent, 4086, 914));
+            });
+        }
+
+        [Fact(Timeout = 20000)]
         public async Task ReadImageAsksForThePacketAgainAfterATimeout()
         {
-            using (SerialLine line = new SerialLine())
+            await readImage(40, 30, (line, sent) =>
             {
-                Communicator communicator = line.Connect();
-                communicator.cmos.width = 40;
-                communicator.cmos.height = 30;
-                byte[] sent = frame(1200);
-                Task board = Task.Run(() =>
-                {
-                    Assert.Equal("dn", line.ReadCommand(2));
-                    Assert.Equal("dr", line.ReadCommand(2));
-                    // The read that timed out may still be pending for a moment; answered at once,
-                    // it could take part of the packet.
-                    Thread.Sleep(500);
-                    line.Write(SerialLine.Packet(0, 0, sent, 0, 1200));
-                });
-                Assert.True(await communicator.ReadImage(new byte[1200], 1200));
-                await board;
-                assertGrey(sent, communicator.imgWork.image);
-            }
+                Assert.Equal("dn", line.ReadCommand(2));
+                Assert.Equal("dr", line.ReadCommand(2));
+                // The read that timed out may still be pending for a moment; answered at once,
+                // it could take part of the packet.
+                Thread.Sleep(500);
+                line.Write(SerialLine.Packet(0, 0, sent, 0, 1200));
+            });
         }
 
         [Fact]
