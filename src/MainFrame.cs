@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO.Ports;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace DetectionApp
@@ -80,6 +81,15 @@ namespace DetectionApp
             groupBoxCapture.Enabled = !busy;
         }
 
+        /// <summary>
+        /// Reads one frame of the sensor's size into imgWork.image.
+        /// </summary>
+        private Task<bool> captureFrame()
+        {
+            int size = communicator.cmos.width * communicator.cmos.height;
+            return communicator.ReadImage(new byte[size], size);
+        }
+
         private void showCapture(Bitmap frame)
         {
             captureShown = frame;
@@ -153,9 +163,8 @@ namespace DetectionApp
             {
                 return;
             }
-            int size = communicator.cmos.width * communicator.cmos.height;
             setBusy(true);
-            bool captured = await communicator.ReadImage(new byte[size], size);
+            bool captured = await captureFrame();
             setBusy(false);
             if (!captured)
             {
@@ -172,7 +181,6 @@ namespace DetectionApp
                 return;
             }
             ImageWorkerCapture imgWork = communicator.imgWork;
-            int size = communicator.cmos.width * communicator.cmos.height;
             Bitmap[] sequence = new Bitmap[(int)numericUpDownFrames.Value];
             ImageList images = new ImageList();
             images.ImageSize = new Size(1, 1);
@@ -180,7 +188,7 @@ namespace DetectionApp
             for (int i = 0; i < sequence.Length; i++)
             {
                 labelCaptureState.Text = "Frame " + (i + 1) + " of " + sequence.Length;
-                if (!await communicator.ReadImage(new byte[size], size))
+                if (!await captureFrame())
                 {
                     setBusy(false);
                     labelCaptureState.Text = "";
@@ -425,10 +433,8 @@ namespace DetectionApp
                 report("Compute the vibrations first.");
                 return;
             }
-            imgWorker.copyOrigToWork();
-            imgWorker.cannyApplied = false;
+            resetWork();
             imgWorker.vibrDet.magnifyMovement(imgWorker.detectionArea, imgWorker.workedOn, (int)numericUpDownFactor.Value);
-            showHighlights = false;
             showFrame(selectedFrame);
         }
 
@@ -475,10 +481,19 @@ namespace DetectionApp
             {
                 return;
             }
+            resetWork();
+            showFrame(selectedFrame);
+        }
+
+        /// <summary>
+        /// Working frames back to the loaded ones, which carry no Canny result and are shown
+        /// without highlights.
+        /// </summary>
+        private void resetWork()
+        {
             detection.imgWorker.copyOrigToWork();
             detection.imgWorker.cannyApplied = false;
             showHighlights = false;
-            showFrame(selectedFrame);
         }
     }
 }
