@@ -141,9 +141,8 @@ namespace DetectionApp
         }
 
         /// <summary>
-        /// The bitmap is overwritten in place with the edge map. The copy assumes a packed
-        /// 3-byte-per-pixel layout with no row padding, so the width times 3 must be a multiple of
-        /// 4 or rows will shift.
+        /// The bitmap is overwritten in place with the edge map, worked on as packed rows of 3 bytes
+        /// a pixel.
         /// </summary>
         public void applyCanny(string oper, string edgeTrack, System.Drawing.Bitmap img, bool nonMax, int lowerTresh,
             int upperTresh, bool otsu)
@@ -170,11 +169,10 @@ namespace DetectionApp
             grayscale = new byte[dataComp];
             gradDir = new int[dataComp];
             imgRect = new System.Drawing.Rectangle(0, 0, imgWidth, imgHeight);
-            // Locked with the bitmap's own format, yet the rest of the method assumes three bytes
-            // per pixel.
-            imgBitData = img.LockBits(imgRect, System.Drawing.Imaging.ImageLockMode.ReadWrite, img.PixelFormat);
+            // Locked as 24bpp whatever the bitmap's own format, so every pixel is three bytes.
+            imgBitData = img.LockBits(imgRect, System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
-            System.Runtime.InteropServices.Marshal.Copy(imgBitData.Scan0, data, 0, data.Length);
+            PackedPixels.read(imgBitData, data);
 
             // gradDir is filled as a side effect and is read only by non-maximum suppression.
             gradMagnitude = applyOperator(data, usedOper, imgWidth, imgHeight, gradDir);  
@@ -209,7 +207,7 @@ namespace DetectionApp
                 grayscale[i + 2] = (byte)gradMagnitude[i];
             }
 
-            System.Runtime.InteropServices.Marshal.Copy(grayscale, 0, imgBitData.Scan0, grayscale.Length);
+            PackedPixels.write(grayscale, imgBitData);
            
             // Must run even though the copy is done, or the bitmap stays locked for later drawing.
             img.UnlockBits(imgBitData);
@@ -342,12 +340,13 @@ namespace DetectionApp
 
         /// <summary>
         /// Keeps a magnitude only if it is no smaller than both neighbours along its quantised
-        /// direction. A two-pixel border per side is zeroed, so every neighbour index used below
-        /// stays inside the row.
+        /// direction, compared with the magnitudes before this pass. A two-pixel border per side
+        /// is zeroed, so every neighbour index used below stays inside the row.
         /// </summary>
         private void applyNonMax(int[] grad, int[] dir, int imgWidth)
         {
             int dataLenght = grad.Length;
+            int[] orig = (int[])grad.Clone();
             
             for (int col = 0; col < dataLenght; col += 3)
             {
@@ -366,7 +365,7 @@ namespace DetectionApp
                 switch (dir[col])
                 {
                     case 1:
-                        if (grad[col] >= grad[col - 3] && grad[col] >= grad[col + 3])
+                        if (grad[col] >= orig[col - 3] && grad[col] >= orig[col + 3])
                         {
                             // Equal neighbours keep both pixels, so plateaus stay as thick edges.
                             grad[col] = grad[col];
@@ -378,7 +377,7 @@ namespace DetectionApp
                             break;
                         }
                     case 2:
-                        if (grad[col] >= grad[col - (3 * imgWidth)] && grad[col] >= grad[col + (3 * imgWidth)])
+                        if (grad[col] >= orig[col - (3 * imgWidth)] && grad[col] >= orig[col + (3 * imgWidth)])
                         {
                             grad[col] = grad[col];
                             break;
@@ -389,7 +388,7 @@ namespace DetectionApp
                             break;
                         }
                     case 3:
-                        if (grad[col] >= grad[col - (3 * imgWidth) + 3] && grad[col] >= grad[col + (3 * imgWidth) - 3])
+                        if (grad[col] >= orig[col - (3 * imgWidth) - 3] && grad[col] >= orig[col + (3 * imgWidth) + 3])
                         {
                             grad[col] = grad[col];
                             break;
@@ -400,7 +399,7 @@ namespace DetectionApp
                             break;
                         }
                     case 4:
-                        if (grad[col] >= grad[col - (3 * imgWidth) - 3] && grad[col] >= grad[col + (3 * imgWidth) + 3])
+                        if (grad[col] >= orig[col - (3 * imgWidth) + 3] && grad[col] >= orig[col + (3 * imgWidth) - 3])
                         {
                             grad[col] = grad[col];
                             break;
@@ -473,9 +472,9 @@ namespace DetectionApp
         /// <summary>
         /// Otsu's method over the used slots: picks the level maximising between-class variance,
         /// count_low * count_high * (mean_low - mean_high)^2. Returns 0 when all samples are equal,
-        /// since no split then has two classes. The byte result wraps for levels above 255.
+        /// since no split then has two classes.
         /// </summary>
-        public byte otsuTresh(int[] data)
+        public int otsuTresh(int[] data)
         {
             int dataLenght = data.Length;
             int lenght_div_3 = dataLenght / 3;
@@ -512,7 +511,7 @@ namespace DetectionApp
 
             double meanSum = 0;
             double mean = 0f;
-            byte outputThres = 0;
+            int outputThres = 0;
 
             for (int i = 0; i < histogram.Length; i++)
             {
@@ -541,7 +540,7 @@ namespace DetectionApp
                     if (sumEpsilon > sumEpsilonOld)
                     {
                         sumEpsilonOld = sumEpsilon;
-                        outputThres = (byte)i;
+                        outputThres = i;
                     }
                 }
                 else

@@ -59,9 +59,9 @@ namespace DetectionApp
 
         public bool Disconnect()
         {
-            ClearBuffer();
             if (port.IsOpen)
             {
+                ClearBuffer();
 				port.Close();
 			}
             return !port.IsOpen;
@@ -83,7 +83,8 @@ namespace DetectionApp
         }
 
         /// <summary>
-        /// On timeout the write task keeps running; only the caller's wait ends.
+        /// On timeout the write task keeps running; only the caller's wait ends. A write that
+        /// fails counts as not sent.
         /// </summary>
         private async Task<bool> WriteAsync(byte[] buffer, int offset, int count, int TimeOut)
         {
@@ -94,7 +95,7 @@ namespace DetectionApp
 
             Task result = await Task.WhenAny(receiveTask, Task.Delay(TimeOut));
 
-            if(result != receiveTask)
+            if(result != receiveTask || receiveTask.IsFaulted)
             {
                 return false;
             }
@@ -144,6 +145,14 @@ namespace DetectionApp
 
             if (result != receiveTask)
             {
+                // The wait does not cancel the read, which would take the bytes of the next one;
+                // the stream's own read timeout, set on connect, ends it.
+                await Task.WhenAny(receiveTask);
+            }
+
+            // A read that failed, as on the stream's own timeout, counts as timed out.
+            if (receiveTask.IsFaulted)
+            {
                 return -1;
             }
 
@@ -153,7 +162,8 @@ namespace DetectionApp
         /// <summary>
         /// Each 4096-byte packet has a 10-byte header of five big-endian 16-bit fields, the fifth
         /// being the payload length. "dn" asks for the next packet while fields 2 and 3 differ; a
-        /// timeout sends "dr" and retries the wait.
+        /// timeout sends "dr" and retries the wait once. The frame fails when the last packet
+        /// leaves it short or the board does not answer "dr".
         /// </summary>
         public async Task<bool> ReadImage(byte[] data, int count)
         {
@@ -168,6 +178,7 @@ namespace DetectionApp
             UInt32[] header = new UInt32[5];
             int offset = 0;
             int received = 0;
+            bool resent = false;
             
             await Send("dn");
 
@@ -191,17 +202,24 @@ namespace DetectionApp
                     offset += (int)header[4];
 
 
+                    resent = false;
+
                     if(header[2] != header[3])
                     {
                         await Send("dn");
                     }
-                }
-                else if (received == -1)
-                {
-                    if(!(await Send("dr")))
+                    else if (count > 0)
                     {
                         return false;
                     }
+                }
+                else if (received == -1)
+                {
+                    if(resent || !(await Send("dr")))
+                    {
+                        return false;
+                    }
+                    resent = true;
                 }
             }
 

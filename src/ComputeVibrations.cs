@@ -72,8 +72,8 @@ namespace DetectionApp
             createArrayDiffs(area);//also computing vertical
             int width = sequence[0].Width;
             int height = sequence[0].Height;
-            // Assumes 3 bytes per pixel with no row padding; pixel indices in an Edge are byte
-            // offsets in this layout.
+            // Frames are copied as packed rows of 3 bytes a pixel; pixel indices in an Edge are
+            // byte offsets in this layout.
             int bLen = height * width * 3;
             Rectangle rect = new Rectangle(0, 0, width, height);
             BitmapData pic1data;
@@ -85,12 +85,12 @@ namespace DetectionApp
             // frames.
             for (int i = 0; i < pictures.Length - 1; i++)
             {
-                pic1data = pictures[i].pic.LockBits(rect, ImageLockMode.ReadWrite, pictures[i].pic.PixelFormat);
-                Marshal.Copy(pic1data.Scan0, data1, 0, data1.Length);
+                pic1data = pictures[i].pic.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+                PackedPixels.read(pic1data, data1);
                 pictures[i].pic.UnlockBits(pic1data);
 
-                pic2data = pictures[i+1].pic.LockBits(rect, ImageLockMode.ReadWrite, pictures[i+1].pic.PixelFormat);
-                Marshal.Copy(pic2data.Scan0, data2, 0, data2.Length);
+                pic2data = pictures[i+1].pic.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+                PackedPixels.read(pic2data, data2);
                 pictures[i + 1].pic.UnlockBits(pic2data);
 
                 // Only the first byte of each pixel is read, so the frames are treated as
@@ -181,9 +181,9 @@ namespace DetectionApp
         //**************************************************************************************
         private int computeHeight(Edge area, int imgWidht)
         {
-            // Row span from first to last pixel, relying on a sorted pixel list; one row is not
-            // counted, e.g. rows 10 to 14 give 4.
-            return ((area.getPixels().Last() / (imgWidht * 3)) - (area.getPixels().First() / (imgWidht * 3)));
+            // Row count from first to last pixel, relying on a sorted pixel list, e.g. rows 10 to 14
+            // give 5.
+            return ((area.getPixels().Last() / (imgWidht * 3)) - (area.getPixels().First() / (imgWidht * 3)) + 1);
         }
         //**************************************************************************************
         private int computeWidht(Edge area, int row, int imgWidht)
@@ -229,10 +229,10 @@ namespace DetectionApp
             // predecessor.
             for (int i = 1; i < pics.Length; i++)
             {
-                picData = pics[i].LockBits(rect, ImageLockMode.ReadWrite, pics[i].PixelFormat);
-                Marshal.Copy(picData.Scan0, data, 0, data.Length);
+                picData = pics[i].LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+                PackedPixels.read(picData, data);
                 magnifyDiffOnePic(area, data, diffs[i - 1], magFactor);
-                Marshal.Copy(data, 0, picData.Scan0, data.Length);
+                PackedPixels.write(data, picData);
                 pics[i].UnlockBits(picData);
             }
         }
@@ -254,9 +254,12 @@ namespace DetectionApp
                 for (int col = 0; col < diff[row].Length; col++)
                 {
                     pixel.MoveNext();
+                    // computeDiff stores the k-th pixel of a horizontal area's walk at
+                    // [k % width][k / width], so it is read back from there.
+                    int k = row * diff[row].Length + col;
                     // Adding (magFactor-1) times the difference makes the total change magFactor
                     // times the original, e.g. a diff of 4 with factor 5 adds 16.
-                    dif = diff[row][col] * (magFactor - 1);
+                    dif = (vertical ? diff[row][col] : diff[k % diff.Length][k / diff.Length]) * (magFactor - 1);
                     if (dif + data[pixel.Current] > 255)
                     {
                         result = 255;
@@ -340,8 +343,8 @@ namespace DetectionApp
             byte[] data = new byte[bLen];
             for (int i = 0; i < pictures.Length; i++)
             {
-                picData = pictures[i].pic.LockBits(rect, ImageLockMode.ReadWrite, pictures[i].pic.PixelFormat);
-                Marshal.Copy(picData.Scan0, data, 0, data.Length);
+                picData = pictures[i].pic.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+                PackedPixels.read(picData, data);
                 pictures[i].pic.UnlockBits(picData);
                 foreach (int pixel in area.getPixels())
                 {
@@ -472,9 +475,7 @@ namespace DetectionApp
             temMin = 0;
             for(int i = 1; i <= (pos.Length / 10); i++)
             {
-                // Starts at index 1, so the smallest value is skipped and one more value is taken
-                // from the low side.
-                temMin += pos[i];
+                temMin += pos[i - 1];
             }
             min = temMin / (pos.Length / 10);
             // Negated midpoint, so adding it centres the motion on zero.
@@ -565,7 +566,10 @@ namespace DetectionApp
                 worksheet.Cell("A" + (i + 2).ToString()).Value = pictures[i].timeStrobo;
                 worksheet.Cell("B" + (i + 2).ToString()).Value = pictures[i].timeReal;
             }
-            workbook.SaveAs(path);
+            using (workbook)
+            {
+                workbook.SaveAs(path);
+            }
         }
         //**************************************************************************************
         private int computePeriod(int freq)

@@ -44,11 +44,13 @@ namespace DetectionApp
         public void Merge(Edge toMerge)
         {
             pixels.AddRange(toMerge.getPixels());
+            pixels.Sort();
         }
         public static Edge Merge(Edge toMerge1, Edge toMerge2)
         {
             Edge output = new Edge(toMerge1);
             output.getPixels().AddRange(toMerge2.getPixels());
+            output.getPixels().Sort();
             return output;
         }
         public int CompareTo(object obj)
@@ -121,14 +123,15 @@ namespace DetectionApp
                 bLen = height * width * 3;
                 args = new byte[bLen];
                 rect = new Rectangle(0, 0, width, height);
-                data = pictures[k].LockBits(rect, ImageLockMode.ReadWrite, pictures[k].PixelFormat);
-                Marshal.Copy(data.Scan0, args, 0, args.Length);
+                data = pictures[k].LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+                PackedPixels.read(data, args);
                 pictures[k].UnlockBits(data);
                 for (int i = 0; i < bLen; i += 3)
                 {
                     // Pixels whose first byte is 255 start a new edge, while findEdge clears the
-                    // pixels it takes, so no pixel joins two edges.
-                    if (args[i] == 255)//next cluster
+                    // pixels it takes, so no pixel joins two edges. Like findEdge, the first and
+                    // last columns are left out, or their pixel would start an empty edge.
+                    if (args[i] == 255 && i % (3 * width) >= 3 && i % (3 * width) < 3 * (width - 1))//next cluster
                     {
                         toReturn.Add(new Edge());
                         clusterParameters par = new clusterParameters(i, bLen, args, width, toReturn.Last());
@@ -293,8 +296,8 @@ namespace DetectionApp
 
                             }
                         }
-                        // Merge changes working[minIndex] in place, and the Edge is shared with
-                        // the unsorted array.
+                        // Merge changes working[minIndex] in place, keeping its pixels sorted, and
+                        // the Edge is shared with the unsorted array.
                         working[minIndex].Merge(working[minJndex]);
                         working[minJndex] = null;
                     }
@@ -359,8 +362,8 @@ namespace DetectionApp
                 if (leftMost < rightMost)
                 {
                     // Spans the extent over all frames plus two pixels of margin on each side,
-                    // stepping by pixel.
-                    for (int k = leftMost - 2 * 3; k <= rightMost + 2 * 3; k += 3)
+                    // stepping by pixel, within the row.
+                    for (int k = Max(leftMost - 2 * 3, i * pictureWidthInPixels); k <= Min(rightMost + 2 * 3, (i + 1) * pictureWidthInPixels - 3); k += 3)
                     {
                         detectionArea.addPixel(k);
                     }

@@ -37,12 +37,12 @@ namespace DetectionApp
         double[][] kernel;
         /// <summary>
         /// i and j are 1-based, so the centre sits at size+1 and gets exponent 0; the squared
-        /// distance from it is divided by 2*sigma.
+        /// distance from it is divided by 2*sigma^2.
         /// </summary>
         private double computeExponent(int i, int j, int size)
         {
             double exponent = (i - (size + 1)) * (i - (size + 1)) + (j - (size + 1)) * (j - (size + 1));
-            exponent /= (2 * sigma);
+            exponent /= (2 * sigma * sigma);
             exponent = -1 * exponent;   
             return exponent;
         }
@@ -99,10 +99,10 @@ namespace DetectionApp
             byte[] origPixel = new byte[n];
             byte[] newPixel = new byte[n];
             Rectangle rec = new Rectangle(0, 0, w,h);
-            // Relies on rows packed with no padding (stride equal to 3*w); n counts exactly h*w
-            // pixels of 3 bytes.
-            BitmapData image = img.LockBits(rec, ImageLockMode.ReadWrite, img.PixelFormat);
-            Marshal.Copy(image.Scan0, origPixel, 0, n);
+            // Rows are copied packed, without their padding; n counts exactly h*w pixels of 3
+            // bytes.
+            BitmapData image = img.LockBits(rec, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+            PackedPixels.read(image, origPixel);
             int k = 0;
             for (int pixCounter = 0; pixCounter < n; pixCounter += 3)
             {             
@@ -138,7 +138,7 @@ namespace DetectionApp
                 newPixel[pixCounter + 1] = newPixel[pixCounter];
                 newPixel[pixCounter + 2] = newPixel[pixCounter];
             }
-            Marshal.Copy(newPixel, 0, image.Scan0, newPixel.Length);
+            PackedPixels.write(newPixel, image);
             img.UnlockBits(image);
         }
 

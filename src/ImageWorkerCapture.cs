@@ -55,8 +55,8 @@ namespace DetectionApp
             Rectangle rec = new Rectangle(0, 0, pic.Width, pic.Height);
             BitmapData picData = pic.LockBits(rec, ImageLockMode.ReadWrite, pic.PixelFormat);
             IntPtr intPtr = picData.Scan0;
-            // Copies packed rows, so this relies on the stride equalling 3*width.
-            Marshal.Copy(pixelValues,0,intPtr,pixelValues.Length);
+            // Copies packed rows, each into its row of the bitmap whatever the stride.
+            PackedPixels.write(pixelValues, picData);
             pic.UnlockBits(picData);
             // The overlay is drawn on a copy, so image and anything saved from it never contain
             // the ROI rectangle.
@@ -68,6 +68,7 @@ namespace DetectionApp
                     Pen p = new Pen(Color.FromArgb(100, Color.Red), 5);
                     // ROIpos is subtracted to place the ROI relative to the shown image.
                     g.DrawRectangle(p, ROI.X - ROIpos.X, ROI.Y - ROIpos.Y, ROI.Width, ROI.Height);
+                    p.Dispose();
                 }
             }
         }
@@ -84,6 +85,7 @@ namespace DetectionApp
                     {                       
                         Pen p = new Pen(Color.FromArgb(100, Color.Red), 5);
                         g.DrawRectangle(p, ROI.X - ROIpos.X, ROI.Y - ROIpos.Y, ROI.Width, ROI.Height);
+                        p.Dispose();
                     }
                 }
             }

@@ -115,8 +115,8 @@ namespace DetectionApp
             {
                 byte[] pixelValue = new byte[toShow.Width * toShow.Height * 3];
                 Rectangle rec = new Rectangle(0, 0, toShow.Width, toShow.Height);
-                BitmapData bmpData = toShow.LockBits(rec, ImageLockMode.ReadWrite, toShow.PixelFormat);
-                Marshal.Copy(bmpData.Scan0, pixelValue, 0, pixelValue.Length);
+                BitmapData bmpData = toShow.LockBits(rec, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+                PackedPixels.read(bmpData, pixelValue);
                 for (int i = 0; i < Edges[selectedImageIndex][edge].getPixels().Count; i++)
                 {
                     int pixelToDraw = Edges[selectedImageIndex][edge].getPixels()[i];
@@ -125,7 +125,7 @@ namespace DetectionApp
                     // Memory order is blue, green, red, so this paints pure red.
                     pixelValue[pixelToDraw + 2] = 255;
                 }
-                Marshal.Copy(pixelValue, 0, bmpData.Scan0, pixelValue.Length);
+                PackedPixels.write(pixelValue, bmpData);
                 toShow.UnlockBits(bmpData);
             }
         }
@@ -138,8 +138,8 @@ namespace DetectionApp
             // the green byte.
             byte[] pixelValue = new byte[toShow.Width * toShow.Height * 3];
             Rectangle rec = new Rectangle(0, 0, toShow.Width, toShow.Height);
-            BitmapData bmpData = toShow.LockBits(rec, ImageLockMode.ReadWrite, toShow.PixelFormat);
-            Marshal.Copy(bmpData.Scan0, pixelValue, 0, pixelValue.Length);
+            BitmapData bmpData = toShow.LockBits(rec, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+            PackedPixels.read(bmpData, pixelValue);
             for (int i = 0; i < detectionArea.getPixels().Count; i++)
             {
                 int pixelToDraw = detectionArea.getPixels()[i];
@@ -147,7 +147,7 @@ namespace DetectionApp
                 pixelValue[pixelToDraw + 1] = 255;
                 pixelValue[pixelToDraw + 2] = 0;
             }
-            Marshal.Copy(pixelValue, 0, bmpData.Scan0, pixelValue.Length);
+            PackedPixels.write(pixelValue, bmpData);
             toShow.UnlockBits(bmpData);
         }
         /// <summary>

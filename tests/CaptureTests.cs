@@ -109,6 +109,7 @@ namespace DetectionApp.Tests
             {
                 Communicator communicator = new Communicator();
                 Assert.False(communicator.Connect(Path.Combine(line.Folder, "missing")));
+                Assert.True(communicator.Disconnect());
                 Assert.True(communicator.Connect(line.AppEnd));
                 Assert.True(communicator.Disconnect());
             }
@@ -144,9 +145,10 @@ namespace DetectionApp.Tests
         }
 
         /// <summary>
-        /// ReadImage of a width x height frame while board answers on the other end of the line.
+        /// ReadImage of a width x height frame while board answers on the other end of the line;
+        /// complete tells whether the frame is to be read whole or refused.
         /// </summary>
-        static async Task readImage(int width, int height, Action<SerialLine, byte[]> board)
+        static async Task readImage(int width, int height, Action<SerialLine, byte[]> board, bool complete = true)
         {
             using (SerialLine line = new SerialLine())
             {
@@ -155,9 +157,12 @@ namespace DetectionApp.Tests
                 communicator.cmos.height = height;
                 byte[] sent = frame(width * height);
                 Task answer = Task.Run(() => board(line, sent));
-                Assert.True(await communicator.ReadImage(new byte[sent.Length], sent.Length));
-                await answer;
-                assertGrey(sent, communicator.imgWork.image);
+                Assert.Equal(complete, await communicator.ReadImage(new byte[sent.Length], sent.Length));
+                if (complete)
+                {
+                    await answer;
+                    assertGrey(sent, communicator.imgWork.image);
+                }
             }
         }
 
@@ -180,11 +185,30 @@ namespace DetectionApp.Tests
             {
                 Assert.Equal("dn", line.ReadCommand(2));
                 Assert.Equal("dr", line.ReadCommand(2));
-                // The read that timed out may still be pending for a moment; answered at once,
-                // it could take part of the packet.
-                Thread.Sleep(500);
                 line.Write(SerialLine.Packet(0, 0, sent, 0, 1200));
             });
+        }
+
+        [Fact(Timeout = 20000)]
+        public async Task ReadImageFailsWhenTheBoardStopsAnswering()
+        {
+            await readImage(40, 30, (line, sent) =>
+            {
+                Assert.Equal("dn", line.ReadCommand(2));
+                Assert.Equal("dr", line.ReadCommand(2));
+            }, false);
+        }
+
+        [Fact(Timeout = 20000)]
+        public async Task ReadImageFailsWhenTheLastPacketLeavesTheFrameShort()
+        {
+            await readImage(40, 30, (line, sent) =>
+            {
+                Assert.Equal("dn", line.ReadCommand(2));
+                line.Write(SerialLine.Packet(0, 0, sent, 0, 600));
+                Assert.Equal("dr", line.ReadCommand(2));
+                line.Write(SerialLine.Packet(0, 0, sent, 0, 600));
+            }, false);
         }
 
         [Fact]
@@ -196,6 +220,9 @@ namespace DetectionApp.Tests
             assertGrey(frame(8), first);
             imgWork.LoadImageFromSerial(frame(7), 4, 2);
             Assert.Same(first, imgWork.image);
+            // Rows of 6 pixels take 18 bytes, which the bitmap pads to 20.
+            imgWork.LoadImageFromSerial(frame(12), 6, 2);
+            assertGrey(frame(12), imgWork.image);
         }
 
         [Fact]

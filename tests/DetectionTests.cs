@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
@@ -13,32 +14,59 @@ namespace DetectionApp.Tests
     /// </summary>
     public class DetectionTests
     {
-        static ImageWorkerDetection load(int count, double swing)
+        static ImageWorkerDetection load(int count, double swing, int width = Frames.Width,
+            PixelFormat format = PixelFormat.Format24bppRgb, RotateFlipType turn = RotateFlipType.RotateNoneFlipNone)
         {
             ImageWorkerDetection worker = new Detection().imgWorker;
-            Assert.True(worker.getImgs(Frames.Folder(count, swing)));
+            Assert.True(worker.getImgs(Frames.Folder(count, swing, width, format, turn)));
             return worker;
         }
 
         /// <summary>
         /// The steps the window takes before Compute: blur, Canny, edges, area of edge 0.
         /// </summary>
-        static ImageWorkerDetection withArea(double swing)
+        static ImageWorkerDetection withArea(double swing, int width = Frames.Width,
+            PixelFormat format = PixelFormat.Format24bppRgb, RotateFlipType turn = RotateFlipType.RotateNoneFlipNone)
         {
-            ImageWorkerDetection worker = load(60, swing);
+            ImageWorkerDetection worker = load(60, swing, width, format, turn);
             foreach (Bitmap frame in worker.workedOn)
             {
                 worker.filter.apply(frame, 2, 2);
                 worker.cannyDetector.applyCanny("Sobel", "Apply", frame, true, 100, 300, false);
             }
             worker.edgeFind.Cluster(worker.workedOn, worker.Edges);
-            worker.detectionArea = worker.edgeFind.getDetectionArea(worker.Edges, 0, Frames.Width, Frames.Height);
+            Bitmap first = worker.sequence[0];
+            worker.detectionArea = worker.edgeFind.getDetectionArea(worker.Edges, 0, first.Width, first.Height);
             return worker;
         }
 
-        static int pixel(int x, int y)
+        static int pixel(int x, int y, int width = Frames.Width)
         {
-            return (y * Frames.Width + x) * 3;
+            return (y * width + x) * 3;
+        }
+
+        /// <summary>
+        /// Canny-like edge maps, 255 on the given lines {x, first row, last row} and 0 elsewhere,
+        /// as the frames of a worker, with their edges clustered.
+        /// </summary>
+        static ImageWorkerDetection clustered(params int[][][] frames)
+        {
+            ImageWorkerDetection worker = new Detection().imgWorker;
+            worker.workedOn = frames.Select(lines =>
+            {
+                byte[] map = new byte[Frames.Width * Frames.Height * 3];
+                foreach (int[] line in lines)
+                {
+                    for (int y = line[1]; y <= line[2]; y++)
+                    {
+                        map[pixel(line[0], y)] = 255;
+                    }
+                }
+                return Frames.FromBytes(map, Frames.Width);
+            }).ToArray();
+            worker.Edges = new Edge[frames.Length][];
+            worker.edgeFind.Cluster(worker.workedOn, worker.Edges);
+            return worker;
         }
 
         [Fact]
@@ -83,21 +111,34 @@ namespace DetectionApp.Tests
             Assert.Equal(Frames.Bytes(worker.sequence[1]), Frames.Bytes(worker.workedOn[1]));
         }
 
-        [Fact]
-        public void CannyLeavesOneEdgePixelARow()
+        [Theory]
+        [InlineData(20, 0, 100, 300, 1)]
+        // Every magnitude is strong: non-maximum suppression alone thins the blurred ramp.
+        [InlineData(20, 0, 1, 2, 1)]
+        // Diagonal edges are thinned across, not along, themselves.
+        [InlineData(4.3, 1, 100, 300, 2)]
+        [InlineData(36.3, -1, 100, 300, 2)]
+        public void CannyLeavesOneEdgePixelARow(double edge, double slant, int lower, int upper, int most)
         {
-            ImageWorkerDetection worker = load(1, 0);
-            Bitmap frame = worker.workedOn[0];
+            ImageWorkerDetection worker = new Detection().imgWorker;
+            Bitmap frame = Frames.Draw(edge, Frames.Width, slant);
             worker.filter.apply(frame, 2, 2);
-            worker.cannyDetector.applyCanny("Sobel", "Apply", frame, true, 100, 300, false);
+            worker.cannyDetector.applyCanny("Sobel", "Apply", frame, true, lower, upper, false);
             byte[] edges = Frames.Bytes(frame);
             Assert.All(edges, value => Assert.True(value == 0 || value == 255));
             for (int y = 3; y < Frames.Height - 3; y++)
             {
                 int[] row = Enumerable.Range(0, Frames.Width).Where(x => edges[pixel(x, y)] == 255).ToArray();
-                Assert.Single(row);
-                Assert.InRange(row[0], 19, 21);
+                Assert.InRange(row.Length, 1, most);
+                Assert.All(row, x => Assert.InRange(x - edge - slant * y, -1, 1));
             }
+        }
+
+        [Fact]
+        public void OtsuSplitsMagnitudesAbove255()
+        {
+            // Magnitudes sit in the first of every three slots.
+            Assert.Equal(300, new Canny().otsuTresh(new[] { 300, 0, 0, 300, 0, 0, 900, 0, 0, 900, 0, 0 }));
         }
 
         [Theory]
@@ -113,15 +154,20 @@ namespace DetectionApp.Tests
             Assert.Equal(kept, Frames.Bytes(frame).Any(value => value == 255));
         }
 
-        [Fact]
-        public void EdgesAreFoundAndTheAreaCoversTheirSwing()
+        /// <summary>
+        /// 42 pixels make rows of 126 bytes, which the bitmap pads to 128.
+        /// </summary>
+        [Theory]
+        [InlineData(Frames.Width)]
+        [InlineData(42)]
+        public void EdgesAreFoundAndTheAreaCoversTheirSwing(int width)
         {
-            ImageWorkerDetection worker = withArea(3);
+            ImageWorkerDetection worker = withArea(3, width);
             Assert.All(worker.Edges, edges => Assert.Single(edges));
             HashSet<int> area = new HashSet<int>(worker.detectionArea.getPixels());
             Assert.All(worker.Edges, edges => Assert.Subset(area, new HashSet<int>(edges[0].getPixels())));
             // Two pixels of margin beyond the leftmost edge pixel of a row, none beyond that.
-            int leftmost = worker.Edges.Min(edges => edges[0].getPixels().Where(p => p / 3 / Frames.Width == 10).Min());
+            int leftmost = worker.Edges.Min(edges => edges[0].getPixels().Where(p => p / 3 / width == 10).Min());
             Assert.Contains(leftmost - 6, area);
             Assert.DoesNotContain(leftmost - 9, area);
 
@@ -135,9 +181,30 @@ namespace DetectionApp.Tests
         }
 
         [Fact]
-        public void AmplitudeIsTheDrawnSwingInMicrometres()
+        public void EdgesMergedInAFrameKeepTheirRowsInTheArea()
         {
-            ImageWorkerDetection worker = withArea(3);
+            // Frame 1 holds the edge in two pieces, the larger one below, which are merged.
+            ImageWorkerDetection worker = clustered(new[] { new[] { 20, 1, 30 } },
+                new[] { new[] { 24, 1, 9 }, new[] { 24, 12, 30 } });
+            Assert.Equal(28, worker.Edges[1].Single().getSize());
+            Edge area = worker.edgeFind.getDetectionArea(worker.Edges, 0, Frames.Width, Frames.Height);
+            Assert.Contains(pixel(26, 5), area.getPixels());
+        }
+
+        [Fact]
+        public void ClusterLeavesOutThePixelsOfTheBorderColumns()
+        {
+            ImageWorkerDetection worker = clustered(new[] { new[] { 0, 5, 5 }, new[] { 10, 10, 12 } });
+            Assert.Equal(3, worker.Edges[0].Single().getSize());
+        }
+
+        [Theory]
+        [InlineData(Frames.Width, PixelFormat.Format24bppRgb)]
+        [InlineData(42, PixelFormat.Format24bppRgb)]
+        [InlineData(Frames.Width, PixelFormat.Format32bppRgb)]
+        public void AmplitudeIsTheDrawnSwingInMicrometres(int width, PixelFormat format)
+        {
+            ImageWorkerDetection worker = withArea(3, width, format);
             worker.vibrDet.computeDiffs(worker.detectionArea, worker.sequence, 100);
             // At 100 mm a 6 um sensor pixel behind the 50 mm lens sees 6 um, so 3 pixels are 18 um.
             worker.vibrDet.computeRealDistance(100000);
@@ -161,10 +228,16 @@ namespace DetectionApp.Tests
             Assert.Equal(0, worker.vibrDet.amplitude);
         }
 
-        [Fact]
-        public void MagnifyMultipliesEachFramesChangeByTheFactor()
+        /// <summary>
+        /// Turned, the edge lies across the frames, so its area is wider than high.
+        /// </summary>
+        [Theory]
+        [InlineData(Frames.Width, RotateFlipType.RotateNoneFlipNone)]
+        [InlineData(42, RotateFlipType.RotateNoneFlipNone)]
+        [InlineData(Frames.Width, RotateFlipType.Rotate90FlipNone)]
+        public void MagnifyMultipliesEachFramesChangeByTheFactor(int width, RotateFlipType turn)
         {
-            ImageWorkerDetection worker = withArea(3);
+            ImageWorkerDetection worker = withArea(3, width, PixelFormat.Format24bppRgb, turn);
             worker.vibrDet.computeDiffs(worker.detectionArea, worker.sequence, 100);
             worker.vibrDet.computeRealDistance(100000);
             worker.copyOrigToWork();
@@ -175,7 +248,7 @@ namespace DetectionApp.Tests
                 byte[] before = Frames.Bytes(worker.sequence[i - 1]);
                 byte[] now = Frames.Bytes(worker.sequence[i]);
                 byte[] magnified = Frames.Bytes(worker.workedOn[i]);
-                foreach (int p in worker.detectionArea.getPixels().Where(p => p / 3 / Frames.Width == 10))
+                foreach (int p in worker.detectionArea.getPixels())
                 {
                     int expected = Math.Max(0, Math.Min(255, now[p] + 4 * (now[p] - before[p])));
                     Assert.Equal(expected, magnified[p]);
