@@ -49,8 +49,7 @@ namespace DetectionApp
         public static Edge Merge(Edge toMerge1, Edge toMerge2)
         {
             Edge output = new Edge(toMerge1);
-            output.getPixels().AddRange(toMerge2.getPixels());
-            output.getPixels().Sort();
+            output.Merge(toMerge2);
             return output;
         }
         public int CompareTo(object obj)

@@ -54,7 +54,6 @@ namespace DetectionApp
 
             Rectangle rec = new Rectangle(0, 0, pic.Width, pic.Height);
             BitmapData picData = pic.LockBits(rec, ImageLockMode.ReadWrite, pic.PixelFormat);
-            IntPtr intPtr = picData.Scan0;
             // Copies packed rows, each into its row of the bitmap whatever the stride.
             PackedPixels.write(pixelValues, picData);
             pic.UnlockBits(picData);
