@@ -149,10 +149,8 @@ namespace DetectionApp
         {
             // gradient magnitude is stored and processed in the first channel of each pixel
             setTresh(lowerTresh, upperTresh);
-            int[][] usedOper;
-            usedOper = chooseOper(oper);
-            int application;
-            application = chooseEdgeTrack(edgeTrack);
+            int[][] usedOper = chooseOper(oper);
+            int application = chooseEdgeTrack(edgeTrack);
             byte[] data;
             byte[] grayscale;
             int[] gradMagnitude;
@@ -220,17 +218,13 @@ namespace DetectionApp
         /// </summary>
         private int[] applyOperator(byte[] data, int[][] usedOper, int imgWidth, int imgHeight, int[] gradDir)
         {
-            int windowVar;
-            windowVar = usedOper.Length;
-            int windowMedian;
-            windowMedian = windowVar / 2;
+            int windowVar = usedOper.Length;
+            int windowMedian = windowVar / 2;
             byte[][] window = new byte[windowVar][];
             int currPixel;
-            int dataLenght;
-            dataLenght = data.Length;
+            int dataLenght = data.Length;
             bool outOfrange = false;
-            int[] newValueOfPixel;
-            newValueOfPixel = new int[dataLenght];
+            int[] newValueOfPixel = new int[dataLenght];
             int ix;
             int iy;
             double angle;
@@ -289,12 +283,12 @@ namespace DetectionApp
 
                 // compute radians and convert to degrees
                 angle = Math.Atan2(ix, iy);
-                gradDegrees = angle * 180 / 3.141592653589793;
+                gradDegrees = angle * 180 / Math.PI;
                 gradDir[col] = (int)gradDegrees;
 
                 // A flat window gives 0; Sobel on a full 0 to 255 step gives about 1020, which
                 // later thresholds must be on that scale.
-                magn = (int)Math.Pow((double)((ix*ix) + (iy*iy)), 0.5); 
+                magn = (int)Math.Pow((ix*ix) + (iy*iy), 0.5);
                 newValueOfPixel[col] = magn;
             }
             
@@ -368,7 +362,6 @@ namespace DetectionApp
                         if (grad[col] >= orig[col - 3] && grad[col] >= orig[col + 3])
                         {
                             // Equal neighbours keep both pixels, so plateaus stay as thick edges.
-                            grad[col] = grad[col];
                             break;
                         }
                         else
@@ -379,7 +372,6 @@ namespace DetectionApp
                     case 2:
                         if (grad[col] >= orig[col - (3 * imgWidth)] && grad[col] >= orig[col + (3 * imgWidth)])
                         {
-                            grad[col] = grad[col];
                             break;
                         }
                         else
@@ -390,7 +382,6 @@ namespace DetectionApp
                     case 3:
                         if (grad[col] >= orig[col - (3 * imgWidth) - 3] && grad[col] >= orig[col + (3 * imgWidth) + 3])
                         {
-                            grad[col] = grad[col];
                             break;
                         }
                         else
@@ -401,7 +392,6 @@ namespace DetectionApp
                     case 4:
                         if (grad[col] >= orig[col - (3 * imgWidth) + 3] && grad[col] >= orig[col + (3 * imgWidth) - 3])
                         {
-                            grad[col] = grad[col];
                             break;
                         }
                         else
@@ -484,8 +474,8 @@ namespace DetectionApp
             double sumHist = 0;
             int oldn;
 
-            double sumEpsilon = 0f;
-            double sumEpsilonOld = 0f;
+            double sumEpsilon = 0;
+            double sumEpsilonOld = 0;
 
             for (int i = 0; i < dataLenght; i += 3)
             {
@@ -510,7 +500,7 @@ namespace DetectionApp
             }
 
             double meanSum = 0;
-            double mean = 0f;
+            double mean = 0;
             int outputThres = 0;
 
             for (int i = 0; i < histogram.Length; i++)
@@ -557,10 +547,8 @@ namespace DetectionApp
         /// </summary>
         private void applyEdgeTrack(int[] data, int imgWidth, int application)
         {
-            int position;
-            bool wasHigh;
-            wasHigh = false;
-            position = 0;
+            int position = 0;
+            bool wasHigh = false;
             for (int row = 0; row < data.Length; row+=3)
             {
                 if (data[row] == 128
