@@ -9,9 +9,9 @@ namespace DetectionApp
     public class Canny
     {
         /// <summary>
-        /// Each kernel is stored as [row][col] with the negative weights in column 0, so it
-        /// responds to change along X; the Y response is taken by reading the same kernel
-        /// transposed in computeGrad.
+        /// Each kernel is indexed [col][row], like the window computeGrad reads it against, so its
+        /// negative weights at [*][0] lie in the top row and it responds to change along Y, as
+        /// its name says; the X response is taken by reading the same kernel transposed.
         /// </summary>
         private int[][] robinsY;
         private int[][] prewittY;
@@ -259,7 +259,7 @@ namespace DetectionApp
                         }
 
                         // Stored transposed as window[col][row], which pairs with the kernel
-                        // layout so the X pass sees horizontal change.
+                        // layout so the Y pass sees vertical change.
                         window[j][i] = data[currPixel];
 
                     }
@@ -278,11 +278,11 @@ namespace DetectionApp
                 }
 
                 // apply cannys
-                ix = computeGrad(window, usedOper, windowVar, true);
-                iy = computeGrad(window, usedOper, windowVar, false);
+                iy = computeGrad(window, usedOper, windowVar, true);
+                ix = computeGrad(window, usedOper, windowVar, false);
 
                 // compute radians and convert to degrees
-                angle = Math.Atan2(ix, iy);
+                angle = Math.Atan2(iy, ix);
                 gradDegrees = angle * 180 / Math.PI;
                 gradDir[col] = (int)gradDegrees;
 
@@ -307,7 +307,7 @@ namespace DetectionApp
         /// </summary>
         private int computeGrad(byte[][] area, int[][] oper, int operLenght, bool direction)
         {
-            // direction true == X ; direction false == Y
+            // direction true == Y ; direction false == X
             int gradientSum = 0;
             if (direction)
             {
