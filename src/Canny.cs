@@ -218,12 +218,12 @@ namespace DetectionApp
         /// </summary>
         private int[] applyOperator(byte[] data, int[][] usedOper, int imgWidth, int imgHeight, int[] gradDir)
         {
-            int windowVar = usedOper.Length;
-            int windowMedian = windowVar / 2;
-            byte[][] window = new byte[windowVar][];
+            int windowSize = usedOper.Length;
+            int windowMedian = windowSize / 2;
+            byte[][] window = new byte[windowSize][];
             int currPixel;
             int dataLenght = data.Length;
-            bool outOfrange = false;
+            bool outOfRange = false;
             int[] newValueOfPixel = new int[dataLenght];
             int ix;
             int iy;
@@ -233,20 +233,20 @@ namespace DetectionApp
 
 
             // create new 2D array
-            for (int i = 0; i < windowVar; i++)
+            for (int i = 0; i < windowSize; i++)
             {
-                window[i] = new byte[windowVar];
+                window[i] = new byte[windowSize];
             }
 
             currPixel = 0;
-            for (int col = 0; col < dataLenght; col += 3)
+            for (int pixel = 0; pixel < dataLenght; pixel += 3)
             {
-                for (int i = 0; i < windowVar; i++)
+                for (int i = 0; i < windowSize; i++)
                 {
-                    for (int j = 0; j < windowVar; j++)
+                    for (int j = 0; j < windowSize; j++)
                     {
                         // fill the window array
-                        currPixel = ((col - (3 * windowMedian)) + 3 * (j + (i - windowMedian) * imgWidth));
+                        currPixel = ((pixel - (3 * windowMedian)) + 3 * (j + (i - windowMedian) * imgWidth));
                                                 
                         // The modulo tests reject windows that would wrap to the other side of a
                         // row; the range tests reject rows above the first or below the last.
@@ -254,7 +254,7 @@ namespace DetectionApp
                             && ((currPixel % (3 * imgWidth)) < 3 * (imgWidth - windowMedian)) 
                             && ((currPixel % (3 * imgWidth)) >= 3 * (windowMedian))))
                         {
-                            outOfrange = true;
+                            outOfRange = true;
                             break;
                         }
 
@@ -264,32 +264,32 @@ namespace DetectionApp
 
                     }
                     
-                    if (outOfrange)
+                    if (outOfRange)
                     {
                         break;
                     }
                 }
-                if (outOfrange)
+                if (outOfRange)
                 {
-                    newValueOfPixel[col] = 0;
+                    newValueOfPixel[pixel] = 0;
                     // Reset is needed because the flag is shared across pixels.
-                    outOfrange = false;
+                    outOfRange = false;
                     continue;
                 }
 
                 // apply cannys
-                iy = computeGrad(window, usedOper, windowVar, true);
-                ix = computeGrad(window, usedOper, windowVar, false);
+                iy = computeGrad(window, usedOper, windowSize, true);
+                ix = computeGrad(window, usedOper, windowSize, false);
 
                 // compute radians and convert to degrees
                 angle = Math.Atan2(iy, ix);
                 gradDegrees = angle * 180 / Math.PI;
-                gradDir[col] = (int)gradDegrees;
+                gradDir[pixel] = (int)gradDegrees;
 
                 // A flat window gives 0; Sobel on a full 0 to 255 step gives about 1020, which
                 // later thresholds must be on that scale.
                 magn = (int)Math.Pow((ix*ix) + (iy*iy), 0.5);
-                newValueOfPixel[col] = magn;
+                newValueOfPixel[pixel] = magn;
             }
             
             return newValueOfPixel;
@@ -342,66 +342,66 @@ namespace DetectionApp
             int dataLenght = grad.Length;
             int[] orig = (int[])grad.Clone();
             
-            for (int col = 0; col < dataLenght; col += 3)
+            for (int pixel = 0; pixel < dataLenght; pixel += 3)
             {
 
                 // out of range fill
-                if (col < 0 || col >= dataLenght || (col % (3 * imgWidth)) >= (3 * (imgWidth - 2)) || (col % (3 * imgWidth)) < 3 * 2)
+                if (pixel < 0 || pixel >= dataLenght || (pixel % (3 * imgWidth)) >= (3 * (imgWidth - 2)) || (pixel % (3 * imgWidth)) < 3 * 2)
                 {
-                    grad[col] = 0;
+                    grad[pixel] = 0;
                     continue;
                 }
 
                 // dir is overwritten with the bin number, so gradDir no longer holds degrees after
                 // this call.
-                dir[col] = getQuadrant(dir[col]); // get quadrant
+                dir[pixel] = getQuadrant(dir[pixel]); // get quadrant
 
-                switch (dir[col])
+                switch (dir[pixel])
                 {
                     case 1:
-                        if (grad[col] >= orig[col - 3] && grad[col] >= orig[col + 3])
+                        if (grad[pixel] >= orig[pixel - 3] && grad[pixel] >= orig[pixel + 3])
                         {
                             // Equal neighbours keep both pixels, so plateaus stay as thick edges.
                             break;
                         }
                         else
                         {
-                            grad[col] = 0;
+                            grad[pixel] = 0;
                             break;
                         }
                     case 2:
-                        if (grad[col] >= orig[col - (3 * imgWidth)] && grad[col] >= orig[col + (3 * imgWidth)])
+                        if (grad[pixel] >= orig[pixel - (3 * imgWidth)] && grad[pixel] >= orig[pixel + (3 * imgWidth)])
                         {
                             break;
                         }
                         else
                         {
-                            grad[col] = 0;
+                            grad[pixel] = 0;
                             break;
                         }
                     case 3:
-                        if (grad[col] >= orig[col - (3 * imgWidth) - 3] && grad[col] >= orig[col + (3 * imgWidth) + 3])
+                        if (grad[pixel] >= orig[pixel - (3 * imgWidth) - 3] && grad[pixel] >= orig[pixel + (3 * imgWidth) + 3])
                         {
                             break;
                         }
                         else
                         {
-                            grad[col] = 0;
+                            grad[pixel] = 0;
                             break;
                         }
                     case 4:
-                        if (grad[col] >= orig[col - (3 * imgWidth) + 3] && grad[col] >= orig[col + (3 * imgWidth) - 3])
+                        if (grad[pixel] >= orig[pixel - (3 * imgWidth) + 3] && grad[pixel] >= orig[pixel + (3 * imgWidth) - 3])
                         {
                             break;
                         }
                         else
                         {
-                            grad[col] = 0;
+                            grad[pixel] = 0;
                             break;
                         }
                     default:
                         {
-                            grad[col] = 0;
+                            grad[pixel] = 0;
                             break;
                         }
                 }
@@ -467,12 +467,12 @@ namespace DetectionApp
         public int otsuTresh(int[] data)
         {
             int dataLenght = data.Length;
-            int lenght_div_3 = dataLenght / 3;
+            int sampleCount = dataLenght / 3;
             int grayMax = 0;
-            double nProbability;
-            int sum = 0;
+            double lowMean;
+            int lowCount = 0;
             double sumHist = 0;
-            int oldn;
+            int highCount;
 
             double sumEpsilon = 0;
             double sumEpsilonOld = 0;
@@ -500,7 +500,7 @@ namespace DetectionApp
             }
 
             double meanSum = 0;
-            double mean = 0;
+            double highMean = 0;
             int outputThres = 0;
 
             for (int i = 0; i < histogram.Length; i++)
@@ -510,22 +510,22 @@ namespace DetectionApp
 
             for (int i = 0; i < histogram.Length; i++)
             {
-                sum += histogram[i];
-                if (sum != 0)
+                lowCount += histogram[i];
+                if (lowCount != 0)
                 {
-                    oldn = lenght_div_3 - sum;
-                    if (oldn == 0)
+                    highCount = sampleCount - lowCount;
+                    if (highCount == 0)
                     {
                         // Stop once all samples are in the low class, since the high class would
                         // then be empty and its mean a division by zero.
                         break;
                     }
                     sumHist += i * histogram[i];
-                    nProbability = sumHist / sum;
-                    mean = (meanSum - sumHist) / oldn;
-                    double meandif1 = nProbability - mean;
+                    lowMean = sumHist / lowCount;
+                    highMean = (meanSum - sumHist) / highCount;
+                    double meanDiff = lowMean - highMean;
 
-                    sumEpsilon = sum * (oldn * meandif1 * meandif1);
+                    sumEpsilon = lowCount * (highCount * meanDiff * meanDiff);
 
                     if (sumEpsilon > sumEpsilonOld)
                     {
@@ -549,9 +549,9 @@ namespace DetectionApp
         {
             int position = 0;
             bool wasHigh = false;
-            for (int row = 0; row < data.Length; row+=3)
+            for (int pixel = 0; pixel < data.Length; pixel+=3)
             {
-                if (data[row] == 128
+                if (data[pixel] == 128
                     && application == 0)        // checks if user choice is edge track apply
                 {
                     wasHigh = false;
@@ -563,7 +563,7 @@ namespace DetectionApp
                             // 3x3 neighbourhood offset as in applyOperator, but with no row-wrap
                             // check, so a pixel at a row edge can be linked through the opposite
                             // edge.
-                            position = (row - 3 + 3 * (w + (q - 1) * imgWidth));
+                            position = (pixel - 3 + 3 * (w + (q - 1) * imgWidth));
                             if (position > 0 && position < data.Length && data[position] == 255)
                             {
                                 wasHigh = true;
@@ -577,21 +577,21 @@ namespace DetectionApp
                     }
                     if (wasHigh)
                     {
-                        data[row] = 255;
+                        data[pixel] = 255;
                     }
                     else
                     {
-                        data[row] = 0;
+                        data[pixel] = 0;
                     }
                 }
-                else if (data[row] == 128
+                else if (data[pixel] == 128
                     && application == 1)
                 {
-                    data[row] = 255;
+                    data[pixel] = 255;
                 }
-                else if (data[row] == 128 && application == 2)
+                else if (data[pixel] == 128 && application == 2)
                 {
-                    data[row] = 0;
+                    data[pixel] = 0;
                 }
             }
           
