@@ -17,8 +17,8 @@ namespace DetectionApp
         private int[][] prewittY;
         private int[][] sobelY;
         private int[][] scharrY;
-        public int lowerTresh;
-        public int upperTresh;
+        public int lowerThresh;
+        public int upperThresh;
         public Canny()
         {
             //first initialize all arrays, then fill them with values
@@ -144,11 +144,11 @@ namespace DetectionApp
         /// The bitmap is overwritten in place with the edge map, worked on as packed rows of 3 bytes
         /// a pixel.
         /// </summary>
-        public void applyCanny(string oper, string edgeTrack, System.Drawing.Bitmap img, bool nonMax, int lowerTresh,
-            int upperTresh, bool otsu)
+        public void applyCanny(string oper, string edgeTrack, System.Drawing.Bitmap img, bool nonMax, int lowerThresh,
+            int upperThresh, bool otsu)
         {
             // gradient magnitude is stored and processed in the first channel of each pixel
-            setTresh(lowerTresh, upperTresh);
+            setThresh(lowerThresh, upperThresh);
             int[][] usedOper = chooseOper(oper);
             int application = chooseEdgeTrack(edgeTrack);
             byte[] data;
@@ -186,8 +186,8 @@ namespace DetectionApp
             // gives 45.
             if (otsu)
             {
-                this.upperTresh = otsuTresh(gradMagnitude);
-                this.lowerTresh = this.upperTresh / 2;
+                this.upperThresh = otsuThresh(gradMagnitude);
+                this.lowerThresh = this.upperThresh / 2;
             }
 
             // After this step each used slot is 0, 128 (weak) or 255 (strong), which is what edge
@@ -222,9 +222,9 @@ namespace DetectionApp
             int windowMedian = windowSize / 2;
             byte[][] window = new byte[windowSize][];
             int currPixel;
-            int dataLenght = data.Length;
+            int dataLength = data.Length;
             bool outOfRange = false;
-            int[] newValueOfPixel = new int[dataLenght];
+            int[] newValueOfPixel = new int[dataLength];
             int ix;
             int iy;
             double angle;
@@ -239,7 +239,7 @@ namespace DetectionApp
             }
 
             currPixel = 0;
-            for (int pixel = 0; pixel < dataLenght; pixel += 3)
+            for (int pixel = 0; pixel < dataLength; pixel += 3)
             {
                 for (int i = 0; i < windowSize; i++)
                 {
@@ -250,7 +250,7 @@ namespace DetectionApp
                                                 
                         // The modulo tests reject windows that would wrap to the other side of a
                         // row; the range tests reject rows above the first or below the last.
-                        if (!(currPixel >= 0 && currPixel < dataLenght 
+                        if (!(currPixel >= 0 && currPixel < dataLength 
                             && ((currPixel % (3 * imgWidth)) < 3 * (imgWidth - windowMedian)) 
                             && ((currPixel % (3 * imgWidth)) >= 3 * (windowMedian))))
                         {
@@ -295,25 +295,25 @@ namespace DetectionApp
             return newValueOfPixel;
         }
 
-        private void setTresh(int lowerTresh, int upperTresh)
+        private void setThresh(int lowerThresh, int upperThresh)
         {
-            this.lowerTresh = lowerTresh;
-            this.upperTresh = upperTresh;
+            this.lowerThresh = lowerThresh;
+            this.upperThresh = upperThresh;
         }
 
         /// <summary>
         /// True multiplies the window by the kernel as stored, false by its transpose, giving the
         /// perpendicular component with the same weights.
         /// </summary>
-        private int computeGrad(byte[][] area, int[][] oper, int operLenght, bool direction)
+        private int computeGrad(byte[][] area, int[][] oper, int operLength, bool direction)
         {
             // direction true == Y ; direction false == X
             int gradientSum = 0;
             if (direction)
             {
-                for (int i = 0; i < operLenght; i++)
+                for (int i = 0; i < operLength; i++)
                 {
-                    for (int j = 0; j < operLenght; j++)
+                    for (int j = 0; j < operLength; j++)
                     {
                         gradientSum += area[i][j] * oper[i][j];
                     }
@@ -321,9 +321,9 @@ namespace DetectionApp
             }
             else
             {
-                for (int i = 0; i < operLenght; i++)
+                for (int i = 0; i < operLength; i++)
                 {
-                    for (int j = 0; j < operLenght; j++)
+                    for (int j = 0; j < operLength; j++)
                     {
                         gradientSum += area[i][j] * oper[j][i];
                     }
@@ -339,14 +339,14 @@ namespace DetectionApp
         /// </summary>
         private void applyNonMax(int[] grad, int[] dir, int imgWidth)
         {
-            int dataLenght = grad.Length;
+            int dataLength = grad.Length;
             int[] orig = (int[])grad.Clone();
             
-            for (int pixel = 0; pixel < dataLenght; pixel += 3)
+            for (int pixel = 0; pixel < dataLength; pixel += 3)
             {
 
                 // out of range fill
-                if (pixel < 0 || pixel >= dataLenght || (pixel % (3 * imgWidth)) >= (3 * (imgWidth - 2)) || (pixel % (3 * imgWidth)) < 3 * 2)
+                if (pixel < 0 || pixel >= dataLength || (pixel % (3 * imgWidth)) >= (3 * (imgWidth - 2)) || (pixel % (3 * imgWidth)) < 3 * 2)
                 {
                     grad[pixel] = 0;
                     continue;
@@ -444,11 +444,11 @@ namespace DetectionApp
         {
             for (int i = 0; i < grad.Length; i+=3)
             {
-                if (grad[i] < lowerTresh)
+                if (grad[i] < lowerThresh)
                 {
                     grad[i] = 0;
                 }
-                else if (grad[i] > upperTresh)
+                else if (grad[i] > upperThresh)
                 {
                     grad[i] = 255;
                 }
@@ -464,10 +464,10 @@ namespace DetectionApp
         /// count_low * count_high * (mean_low - mean_high)^2. Returns 0 when all samples are equal,
         /// since no split then has two classes.
         /// </summary>
-        public int otsuTresh(int[] data)
+        public int otsuThresh(int[] data)
         {
-            int dataLenght = data.Length;
-            int sampleCount = dataLenght / 3;
+            int dataLength = data.Length;
+            int sampleCount = dataLength / 3;
             int grayMax = 0;
             double lowMean;
             int lowCount = 0;
@@ -477,7 +477,7 @@ namespace DetectionApp
             double sumEpsilon = 0;
             double sumEpsilonOld = 0;
 
-            for (int i = 0; i < dataLenght; i += 3)
+            for (int i = 0; i < dataLength; i += 3)
             {
                 if (data[i] > grayMax)
                 {
@@ -494,14 +494,14 @@ namespace DetectionApp
                 histogram[i] = 0;
             }
 
-            for (int i = 0; i < dataLenght; i += 3)
+            for (int i = 0; i < dataLength; i += 3)
             {
                 histogram[data[i]]++;
             }
 
             double meanSum = 0;
             double highMean = 0;
-            int outputThres = 0;
+            int outputThresh = 0;
 
             for (int i = 0; i < histogram.Length; i++)
             {
@@ -530,7 +530,7 @@ namespace DetectionApp
                     if (sumEpsilon > sumEpsilonOld)
                     {
                         sumEpsilonOld = sumEpsilon;
-                        outputThres = i;
+                        outputThresh = i;
                     }
                 }
                 else
@@ -538,7 +538,7 @@ namespace DetectionApp
                     continue;
                 }
             }
-            return (outputThres);
+            return (outputThresh);
         }
 
         /// <summary>

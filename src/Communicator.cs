@@ -134,11 +134,11 @@ namespace DetectionApp
 
         private async Task<int> ReadAsync(byte[] buffer, int offset, int count, int TimeOut)
         {
-            int ReciveCount = 0;
+            int receiveCount = 0;
 
             Task receiveTask = Task.Run(async () =>
             {
-                ReciveCount =  await port.BaseStream.ReadAsync(buffer, offset, count);
+                receiveCount =  await port.BaseStream.ReadAsync(buffer, offset, count);
             });
 
             Task result = await Task.WhenAny(receiveTask, Task.Delay(TimeOut));
@@ -156,7 +156,7 @@ namespace DetectionApp
                 return -1;
             }
 
-            return  ReciveCount;
+            return  receiveCount;
         }
 
         /// <summary>

@@ -153,7 +153,7 @@ namespace DetectionApp
             int height = computeHeight(area, width);
             // An area taller than its first row is wide is laid out as ragged rows; otherwise it
             // is laid out as first-row-width columns of equal height.
-            if (height > computeWidht(area, 0, width))
+            if (height > computeWidth(area, 0, width))
             {
                 vertical = true;
                 for (int i = 0; i < diffs.Length; i++)
@@ -161,7 +161,7 @@ namespace DetectionApp
                     diffs[i] = new int[height][];
                     for (int h = 0; h < height; h++)
                     {
-                        diffs[i][h] = new int[computeWidht(area, h, width)];
+                        diffs[i][h] = new int[computeWidth(area, h, width)];
                     }
                 }
             }
@@ -170,8 +170,8 @@ namespace DetectionApp
                 vertical = false;
                 for (int i = 0; i < diffs.Length; i++)
                 {
-                    diffs[i] = new int[computeWidht(area, 0, width)][];
-                    for (int w = 0; w < computeWidht(area, 0, width); w++)
+                    diffs[i] = new int[computeWidth(area, 0, width)][];
+                    for (int w = 0; w < computeWidth(area, 0, width); w++)
                     {
                         diffs[i][w] = new int[height];
                     }
@@ -179,29 +179,29 @@ namespace DetectionApp
             }
         }
         //**************************************************************************************
-        private int computeHeight(Edge area, int imgWidht)
+        private int computeHeight(Edge area, int imgWidth)
         {
             // Row count from first to last pixel, relying on a sorted pixel list, e.g. rows 10 to 14
             // give 5.
-            return ((area.getPixels().Last() / (imgWidht * 3)) - (area.getPixels().First() / (imgWidht * 3)) + 1);
+            return ((area.getPixels().Last() / (imgWidth * 3)) - (area.getPixels().First() / (imgWidth * 3)) + 1);
         }
         //**************************************************************************************
-        private int computeWidht(Edge area, int row, int imgWidht)
+        private int computeWidth(Edge area, int row, int imgWidth)
         {
             List<int> pixels = area.getPixels();
-            int currentRow = pixels.First() / (imgWidht * 3);
+            int currentRow = pixels.First() / (imgWidth * 3);
             int checkingRow = row + currentRow;
             int width = 0;
             foreach(int einPixel in pixels)
             {
                 // Counts area pixels whose byte offset falls inside the given row, where a row
-                // spans imgWidht*3 bytes.
-                if(einPixel >= checkingRow * imgWidht * 3 && einPixel < (checkingRow + 1) * imgWidht * 3)
+                // spans imgWidth*3 bytes.
+                if(einPixel >= checkingRow * imgWidth * 3 && einPixel < (checkingRow + 1) * imgWidth * 3)
                 {
                     width++;
                 }
                 // The early exit assumes sorted pixels.
-                if(einPixel > (checkingRow + 1) * imgWidht * 3)
+                if(einPixel > (checkingRow + 1) * imgWidth * 3)
                 {
                     break;
                 }

@@ -138,7 +138,7 @@ namespace DetectionApp.Tests
         public void OtsuSplitsMagnitudesAbove255()
         {
             // Magnitudes sit in the first of every three slots.
-            Assert.Equal(300, new Canny().otsuTresh(new[] { 300, 0, 0, 300, 0, 0, 900, 0, 0, 900, 0, 0 }));
+            Assert.Equal(300, new Canny().otsuThresh(new[] { 300, 0, 0, 300, 0, 0, 900, 0, 0, 900, 0, 0 }));
         }
 
         [Theory]
