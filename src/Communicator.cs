@@ -86,16 +86,16 @@ namespace DetectionApp
         /// On timeout the write task keeps running; only the caller's wait ends. A write that
         /// fails counts as not sent.
         /// </summary>
-        private async Task<bool> WriteAsync(byte[] buffer, int offset, int count, int TimeOut)
+        private async Task<bool> WriteAsync(byte[] buffer, int offset, int count, int timeOut)
         {
-            Task receiveTask = Task.Run(async () =>
+            Task writeTask = Task.Run(async () =>
             {
                 await port.BaseStream.WriteAsync(buffer, offset, count);
             });
 
-            Task result = await Task.WhenAny(receiveTask, Task.Delay(TimeOut));
+            Task result = await Task.WhenAny(writeTask, Task.Delay(timeOut));
 
-            if(result != receiveTask || receiveTask.IsFaulted)
+            if(result != writeTask || writeTask.IsFaulted)
             {
                 return false;
             }
@@ -132,7 +132,7 @@ namespace DetectionApp
             return read;
         }
 
-        private async Task<int> ReadAsync(byte[] buffer, int offset, int count, int TimeOut)
+        private async Task<int> ReadAsync(byte[] buffer, int offset, int count, int timeOut)
         {
             int receiveCount = 0;
 
@@ -141,7 +141,7 @@ namespace DetectionApp
                 receiveCount =  await port.BaseStream.ReadAsync(buffer, offset, count);
             });
 
-            Task result = await Task.WhenAny(receiveTask, Task.Delay(TimeOut));
+            Task result = await Task.WhenAny(receiveTask, Task.Delay(timeOut));
 
             if (result != receiveTask)
             {
