@@ -71,18 +71,17 @@ namespace DetectionApp
         /// </summary>
         public int Similarity(Edge toCompare, int imgWidth)
         {
-            int val = 0;//homogenity
-            int widthInPixels = imgWidth * 3;
+            int widthInBytes = imgWidth * 3;
             List<int> tocompPixels = toCompare.getPixels();
-            int thisFirstX = this.pixels.First() % widthInPixels;
-            int thisFirstY = this.pixels.First() / widthInPixels;
-            int thisLastX = this.pixels.Last() % widthInPixels;
-            int thisLastY = this.pixels.Last() / widthInPixels;
-            int compFirstX = tocompPixels.First() % widthInPixels;
-            int compFirstY = tocompPixels.First() / widthInPixels;
-            int compLastX = tocompPixels.Last() % widthInPixels;
-            int compLastY = tocompPixels.Last() / widthInPixels;
-            return val + (int)Abs((double)(this.pixels.Count - tocompPixels.Count))
+            int thisFirstX = this.pixels.First() % widthInBytes;
+            int thisFirstY = this.pixels.First() / widthInBytes;
+            int thisLastX = this.pixels.Last() % widthInBytes;
+            int thisLastY = this.pixels.Last() / widthInBytes;
+            int compFirstX = tocompPixels.First() % widthInBytes;
+            int compFirstY = tocompPixels.First() / widthInBytes;
+            int compLastX = tocompPixels.Last() % widthInBytes;
+            int compLastY = tocompPixels.Last() / widthInBytes;
+            return Abs(this.pixels.Count - tocompPixels.Count)
                 + (Abs(thisFirstX - thisLastX - (compFirstX - compLastX))) + (Abs(thisFirstY - thisLastY - (compFirstY - compLastY)))
                 + (int)Pow(((thisFirstX - compFirstX) * (thisFirstX - compFirstX) + (thisFirstY - compFirstY) * (thisFirstY - compFirstY)), 0.5)
                 + (int)Pow(((thisLastX - compLastX) * (thisLastX - compLastX) + (thisLastY - compLastY) * (thisLastY - compLastY)), 0.5);
@@ -108,7 +107,7 @@ namespace DetectionApp
         }
         public void Cluster(Bitmap[] pictures, Edge[][] edges)// updates edges
         {
-            byte[] args;
+            byte[] pixelValues;
             Rectangle rect;
             BitmapData data;
             int width, height, bLen;
@@ -120,20 +119,20 @@ namespace DetectionApp
                 width = pictures[k].Width;
                 height = pictures[k].Height;
                 bLen = height * width * 3;
-                args = new byte[bLen];
+                pixelValues = new byte[bLen];
                 rect = new Rectangle(0, 0, width, height);
                 data = pictures[k].LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
-                PackedPixels.read(data, args);
+                PackedPixels.read(data, pixelValues);
                 pictures[k].UnlockBits(data);
                 for (int i = 0; i < bLen; i += 3)
                 {
                     // Pixels whose first byte is 255 start a new edge, while findEdge clears the
                     // pixels it takes, so no pixel joins two edges. Like findEdge, the first and
                     // last columns are left out, or their pixel would start an empty edge.
-                    if (args[i] == 255 && i % (3 * width) >= 3 && i % (3 * width) < 3 * (width - 1))//next cluster
+                    if (pixelValues[i] == 255 && i % (3 * width) >= 3 && i % (3 * width) < 3 * (width - 1))//next cluster
                     {
                         toReturn.Add(new Edge());
-                        clusterParameters par = new clusterParameters(i, bLen, args, width, toReturn.Last());
+                        clusterParameters par = new clusterParameters(i, bLen, pixelValues, width, toReturn.Last());
                         findEdge(par);
                     }
                 }
@@ -327,7 +326,7 @@ namespace DetectionApp
             Edge detectionArea = new Edge();
             int leftMost;
             int rightMost;
-            int pictureWidthInPixels = imgWidth * 3;
+            int pictureWidthInBytes = imgWidth * 3;
             for (int i = 0; i < imgHeight; i++)
             {
                 leftMost = int.MaxValue;
@@ -339,11 +338,11 @@ namespace DetectionApp
                         foreach (int pixel in edges[j][selectedEdg].getPixels())
                         {
                             // Relies on sorted pixels to stop after the row.
-                            if ((pixel / pictureWidthInPixels) > i)
+                            if ((pixel / pictureWidthInBytes) > i)
                             {
                                 break;
                             }
-                            if ((pixel / pictureWidthInPixels) == i)
+                            if ((pixel / pictureWidthInBytes) == i)
                             {
                                 if (pixel < leftMost)
                                 {
@@ -362,7 +361,7 @@ namespace DetectionApp
                 {
                     // Spans the extent over all frames plus two pixels of margin on each side,
                     // stepping by pixel, within the row.
-                    for (int k = Max(leftMost - 2 * 3, i * pictureWidthInPixels); k <= Min(rightMost + 2 * 3, (i + 1) * pictureWidthInPixels - 3); k += 3)
+                    for (int k = Max(leftMost - 2 * 3, i * pictureWidthInBytes); k <= Min(rightMost + 2 * 3, (i + 1) * pictureWidthInBytes - 3); k += 3)
                     {
                         detectionArea.addPixel(k);
                     }
