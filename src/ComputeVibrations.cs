@@ -23,6 +23,8 @@ namespace DetectionApp
         private int onePixelChange;
         private const int focalLength = 50000;
         private const int pixelSize = 6;
+        // The shortest real time between two frames, in microseconds.
+        private const int minFramePeriod = 50000;
         private double objectPixelSize;
         private double zeroOffset;
         private int freq;
@@ -121,7 +123,7 @@ namespace DetectionApp
                     {
                         pixel.MoveNext();
                         // The later frame minus the earlier one, as in the horizontal case below.
-                        result[row][col] = (int)data2[pixel.Current] - (int)data1[pixel.Current];
+                        result[row][col] = data2[pixel.Current] - data1[pixel.Current];
                     }
                 }
             }
@@ -134,7 +136,7 @@ namespace DetectionApp
                     for (int row = 0; row < result.Length; row++)
                     {
                         pixel.MoveNext();
-                        result[row][col] = (int)data2[pixel.Current] - (int)data1[pixel.Current];
+                        result[row][col] = data2[pixel.Current] - data1[pixel.Current];
                     }
                 }
             }
@@ -348,7 +350,7 @@ namespace DetectionApp
                 pictures[i].pic.UnlockBits(picData);
                 foreach (int pixel in area.getPixels())
                 {
-                    hist[(int)data[pixel]]++;
+                    hist[data[pixel]]++;
                 }
             }
             return hist;
@@ -434,7 +436,7 @@ namespace DetectionApp
         
             for(int i = 0; i < positionChange.Length; i++)
             {
-                double result = (double)meanGradChange[i] / (double)onePixelChange;
+                double result = (double)meanGradChange[i] / onePixelChange;
                 
                 positionChange[i] = result * objectPixelSize;
             }
@@ -460,7 +462,7 @@ namespace DetectionApp
         {
             double max = 0;
             double min = 0;
-            double temMin = 0;
+            double sum = 0;
             double[] pos = new double[position.Length];
             position.CopyTo(pos, 0);
             Array.Sort(pos);
@@ -468,16 +470,16 @@ namespace DetectionApp
             // by zero.
             for(int i = 1; i <= (pos.Length / 10); i++)
             {
-                temMin += pos[pos.Length - i];
+                sum += pos[pos.Length - i];
             }
             // E.g. 30 positions average the top 3 and the bottom 3 values.
-            max = temMin / (pos.Length / 10);
-            temMin = 0;
+            max = sum / (pos.Length / 10);
+            sum = 0;
             for(int i = 1; i <= (pos.Length / 10); i++)
             {
-                temMin += pos[i - 1];
+                sum += pos[i - 1];
             }
-            min = temMin / (pos.Length / 10);
+            min = sum / (pos.Length / 10);
             // Negated midpoint, so adding it centres the motion on zero.
             return -(max + min)/2;
         }
@@ -492,13 +494,13 @@ namespace DetectionApp
         //**************************************************************************************
         private void findAmplitude()
         {
-            //vyuziva funkci pro urceni nepravidelnosti  (Local Outlier Factor), aby se vyloucilo posunuti objektu mimo zarizeni (posunuti akcelerometru)
+            // Uses the Local Outlier Factor, a measure of irregularity, to leave out a shift of the
+            // object off the device (a shift of the accelerometer).
             double amp = 0;
             double[] posAbs = new double[position.Length];
-            double[] tempos;
+            double[] scores;
             LOF lof;
             int counter;
-            position.CopyTo(posAbs, 0);
             for(int i = 0; i < posAbs.Length; i++)
             {
                 posAbs[i] = Abs(position[i]);
@@ -506,14 +508,14 @@ namespace DetectionApp
             lof = new LOF(posAbs);
             // Local Outlier Factor scores over 20 neighbours, reordered with posAbs by the sort
             // below.
-            tempos = lof.getTrainingScores(20);
-            Array.Sort(posAbs, tempos);
+            scores = lof.getTrainingScores(20);
+            Array.Sort(posAbs, scores);
             counter = 0;
             // Averages the top twentieth of absolute positions, extending the window by one for
             // each skipped outlier with a score of 2 or more.
             for (int i = 1; i <= (posAbs.Length/20) + counter; i++)
             {
-                if(tempos[posAbs.Length-i] < 2)
+                if(scores[posAbs.Length-i] < 2)
                 {
                     amp += posAbs[posAbs.Length - i];
                 }
@@ -575,23 +577,23 @@ namespace DetectionApp
         private int computePeriod(int freq)
         {
             int ret;
-            // A frequency of 1 gives exactly focalLength microseconds; otherwise the smallest
-            // multiple of the period at or above focalLength plus a twentieth of a period.
+            // A frequency of 1 gives exactly minFramePeriod microseconds; otherwise the smallest
+            // multiple of the period at or above minFramePeriod plus a twentieth of a period.
             if (freq == 1)
             {
-                ret = focalLength;
+                ret = minFramePeriod;
             }
             else
             {
                 // E.g. freq 300: period 3333, grown to 50 000 (15 periods) gives 49 995 + 3333 =
                 // 53 328, plus 166 gives 53 494.
-                int temp = 1000000 / freq;
-                ret = temp;
-                while(ret < focalLength)
+                int period = 1000000 / freq;
+                ret = period;
+                while(ret < minFramePeriod)
                 {
-                    ret += temp;
+                    ret += period;
                 }
-                ret += (int)(temp / 20.0);
+                ret += (int)(period / 20.0);
             }
             return ret;
             
