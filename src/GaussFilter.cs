@@ -90,7 +90,7 @@ namespace DetectionApp
             {
                 area[i] = new byte[kernelLength]; 
             }
-            bool used = false;
+            bool outOfRange = false;
             int w = img.Width; int h = img.Height;
             int n = h * w * 3;
             // Reads come from origPixel and writes go to newPixel, so blurred values never feed
@@ -100,8 +100,8 @@ namespace DetectionApp
             Rectangle rec = new Rectangle(0, 0, w,h);
             // Rows are copied packed, without their padding; n counts exactly h*w pixels of 3
             // bytes.
-            BitmapData image = img.LockBits(rec, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
-            PackedPixels.read(image, origPixel);
+            BitmapData imgData = img.LockBits(rec, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+            PackedPixels.read(imgData, origPixel);
             int k = 0;
             for (int pixCounter = 0; pixCounter < n; pixCounter += 3)
             {             
@@ -116,43 +116,43 @@ namespace DetectionApp
                         // rightmost kernelSize columns, the pixel keeps its original value.
                         if (k < 0 || k >= n || k % (3 * w) >= 3 * (w-  kernelSize) || k % (3*w) < 3*kernelSize)
                         {
-                            used = true;
+                            outOfRange = true;
                             break;
                         }
                         // Stored as [column][row]; the kernel is symmetric, so this does not
                         // change the weighted sum.
                         area[j][i] = origPixel[k];
                     }
-                    if (used)
+                    if (outOfRange)
                         break;
                 }
-                if (used)
+                if (outOfRange)
                 {
                     newPixel[pixCounter] = origPixel[pixCounter];
                     // Reset so the next pixel is tested afresh.
-                    used = false;
+                    outOfRange = false;
                 }
                 else
                     newPixel[pixCounter] = computePixel(area,kernelLength);
                 newPixel[pixCounter + 1] = newPixel[pixCounter];
                 newPixel[pixCounter + 2] = newPixel[pixCounter];
             }
-            PackedPixels.write(newPixel, image);
-            img.UnlockBits(image);
+            PackedPixels.write(newPixel, imgData);
+            img.UnlockBits(imgData);
         }
 
         private byte computePixel(byte[][] area, int kernelLength)
         {
-            double counter = 0.0;
+            double sum = 0.0;
             for (int i = 0; i < kernelLength; i++)
             {
                 for (int j = 0; j < kernelLength; j++)
                 {
-                    counter += area[i][j] * kernel[i][j];
+                    sum += area[i][j] * kernel[i][j];
                 }
             }
             // Truncated, not rounded; the weights sum to 1, so the value stays within 0..255.
-            return (byte)counter;
+            return (byte)sum;
         }
     }
 }
